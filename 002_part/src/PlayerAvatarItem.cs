@@ -1,0 +1,79 @@
+using UnityEngine;
+using GameFramwork;
+using GKClient;
+using System;
+using SELSAVIO;
+using GKProto;
+
+public class PlayerAvatarItem : ViewListItem
+{
+	public static String TypeName = "PlayerAvatarItem";
+
+	/// <summary>
+	/// icon
+	/// </summary>
+	public UITexture _ico;
+
+	/// <summary>
+	/// Item的id
+	/// </summary>
+	int id;
+
+	public int avatar { get; set; }
+
+	public PlayerAvatarItem()
+	{
+	}
+
+	
+	public override String Type
+	{
+		get
+		{
+			return TypeName;
+		}
+	}
+
+	/// <summary>
+	/// Finds the "ico" child when it was not assigned in the inspector; if it is missing, only an
+	/// error is logged.
+	/// </summary>
+	public override void initUI()
+	{
+		if (_ico == null)
+		{
+			var icoGo = transform.Find("ico");
+			if (icoGo != null)
+			{
+				this._ico = (UITexture)icoGo.GetComponent(typeof(UITexture));
+			}
+			if (icoGo == null || _ico == null)
+			{
+				Debug.LogError("-----Can't find child 'ico' in ResQuickGetItem!");
+			}
+		}
+		ExtraMethods.Reset(this.transform);
+	}
+
+	/// <summary>
+	/// VO
+	/// </summary>
+	/// <param name="playerAvatar">Vo.</param>
+	public void initData(GKClient.PlayerAvatarVO playerAvatar)
+	{
+		// Uses the player's current avatar; the playerAvatar argument is ignored.
+		avatar = PlayerProxy.Instance.Avatar;
+		PlayerProxy.Instance.loadHeroAvatar(PlayerProxy.Instance.Avatar, this, null, _ico, null, "hero_avatar", true);
+	}
+
+	public void onItemUse()
+	{
+		// Sends the id as a string to the nearest parent that has a clickItemUse handler.
+		this.SendMessageUpwards("clickItemUse", id.ToString());
+	}
+
+	public void onItemGetUse()
+	{
+		this.SendMessageUpwards("clickItemGetUse", id.ToString());
+	}
+}
