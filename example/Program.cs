@@ -1,0 +1,187 @@
+// The example plays the engine's part: it runs the frames and reads commands from standard input.
+//   new <path> <Component>...         a new object (under the object the path leads to) with components
+//   call <path> <Component>.<Method> [json args]
+//   set <path> <Component>.<field> <json>   (a string names an object's path for a component field)
+//   click <path>                       an NGUI click on the object
+//   mouse <x> <y> | mouse up           the left button goes down (or moves) at x, y, or comes up
+//   wait <seconds>                     runs the frames
+//   show [path]                        the active objects with their labels, sprites, buttons, sliders
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Reflection;
+using System.Text;
+using System.Text.Json;
+using JsonFx.Json;
+using UnityEngine;
+
+public static class Program
+{
+    public static void Main()
+    {
+        CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+        Console.OutputEncoding = Encoding.UTF8;
+        typeof(UITools).ToString();
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            line = line.Trim();
+            if (line.Length == 0 || line.StartsWith("#")) continue;
+            Console.WriteLine("> " + line);
+            try
+            {
+                Run(line);
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("error: " + (e.InnerException ?? e).Message);
+            }
+        }
+    }
+
+    private static void Run(string line)
+    {
+        string[] words = line.Split(' ', 4, StringSplitOptions.RemoveEmptyEntries);
+        switch (words[0])
+        {
+            case "new":
+                int slash = words[1].LastIndexOf('/');
+                Transform parent = slash > 0 ? Object(words[1].Substring(0, slash)).transform : null;
+                GameObject go = new GameObject(words[1].Substring(slash + 1));
+                go.transform.SetParent(parent, false);
+                foreach (string type in line.Split(' ', StringSplitOptions.RemoveEmptyEntries)[2..]) go.AddComponent(Type(type));
+                break;
+            case "call":
+                Component target = Part(words[1], words[2], out string method);
+                MethodInfo m = Array.Find(target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic),
+                    mi => mi.Name == method);
+                if (m == null) throw new ArgumentException("no method " + method);
+                ParameterInfo[] ps = m.GetParameters();
+                object[] args = new object[ps.Length];
+                if (words.Length > 3)
+                {
+                    using (JsonDocument doc = JsonDocument.Parse(words[3]))
+                    {
+                        JsonElement[] given = doc.RootElement.ValueKind == JsonValueKind.Array && (ps.Length != 1 || !ps[0].ParameterType.IsArray && !typeof(System.Collections.IList).IsAssignableFrom(ps[0].ParameterType))
+                            ? new List<JsonElement>(doc.RootElement.EnumerateArray()).ToArray() : new[] { doc.RootElement };
+                        for (int i = 0; i < given.Length; i++) args[i] = Value(given[i], ps[i].ParameterType);
+                    }
+                }
+                for (int i = 0; i < ps.Length; i++)
+                {
+                    if (args[i] == null && ps[i].HasDefaultValue) args[i] = ps[i].DefaultValue;
+                }
+                object result = m.Invoke(target, args);
+                if (m.ReturnType != typeof(void)) Console.WriteLine("= " + Show(result));
+                break;
+            case "set":
+                Component owner = Part(words[1], words[2], out string field);
+                FieldInfo f = owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                using (JsonDocument doc = JsonDocument.Parse(words[3]))
+                {
+                    if (f != null) f.SetValue(owner, Value(doc.RootElement, f.FieldType));
+                    else
+                    {
+                        PropertyInfo p = owner.GetType().GetProperty(field);
+                        p.SetValue(owner, Value(doc.RootElement, p.PropertyType));
+                    }
+                }
+                break;
+            case "click":
+                UICamera.Notify(Object(words[1]), "OnClick");
+                break;
+            case "mouse":
+                if (words[1] == "up") Engine.MouseUp();
+                else Engine.MouseDown(float.Parse(words[1]), float.Parse(words[2]));
+                break;
+            case "wait":
+                Engine.Run(float.Parse(words[1]));
+                break;
+            case "show":
+                if (words.Length > 1) Print(Object(words[1]).transform, 0);
+                else
+                {
+                    foreach (GameObject root in Engine.Objects())
+                    {
+                        if (root.transform.parent == null && root.activeInHierarchy) Print(root.transform, 0);
+                    }
+                }
+                break;
+            default:
+                throw new ArgumentException("unknown command " + words[0]);
+        }
+    }
+
+    private static GameObject Object(string path)
+    {
+        GameObject go = Engine.Find(path, true);
+        if (go == null) throw new ArgumentException("no object " + path);
+        return go;
+    }
+
+    private static Type Type(string name)
+    {
+        Type t = Engine.FindType(name);
+        if (t == null) throw new ArgumentException("no component " + name);
+        return t;
+    }
+
+    private static Component Part(string path, string member, out string name)
+    {
+        int dot = member.LastIndexOf('.');
+        name = member.Substring(dot + 1);
+        Component c = Object(path).GetComponent(Type(member.Substring(0, dot)));
+        if (c == null) throw new ArgumentException(path + " has no " + member.Substring(0, dot));
+        return c;
+    }
+
+    /// <summary>A JSON value for a parameter or field; a string names an object's path where a scene object is wanted.</summary>
+    private static object Value(JsonElement json, Type type)
+    {
+        if (json.ValueKind == JsonValueKind.String && typeof(UnityEngine.Object).IsAssignableFrom(type))
+        {
+            GameObject go = Object(json.GetString());
+            return type == typeof(GameObject) ? go : go.GetComponent(type);
+        }
+        return JsonReader.Deserialize(json.GetRawText(), type);
+    }
+
+    private static string Show(object value)
+    {
+        return value is string s ? s : JsonWriter.Serialize(value is UnityEngine.Object o ? o.ToString() : value);
+    }
+
+    private static void Print(Transform t, int depth)
+    {
+        if (!t.gameObject.activeInHierarchy) return;
+        StringBuilder sb = new StringBuilder(new string(' ', depth * 2)).Append(t.name);
+        foreach (Component c in t.gameObject.GetComponents<Component>())
+        {
+            switch (c)
+            {
+                case UILabel label:
+                    sb.Append(" \"").Append(label.text.Replace("\n", "\\n")).Append('"');
+                    break;
+                case UISprite sprite:
+                    sb.Append(" sprite:").Append(sprite.spriteName);
+                    break;
+                case UITexture texture:
+                    sb.Append(" texture:").Append(texture.mainTexture == null ? "none" : texture.mainTexture.name);
+                    break;
+                case UIButton button:
+                    sb.Append(button.isEnabled ? " [button]" : " [button disabled]");
+                    break;
+                case UISlider slider:
+                    sb.Append(" slider:").Append(slider.value.ToString("0.##"));
+                    break;
+                case UIInput input:
+                    sb.Append(" input:\"").Append(input.value).Append('"');
+                    break;
+            }
+        }
+        if (t.localPosition != Vector3.zero) sb.Append(' ').Append(t.localPosition);
+        Console.WriteLine(sb.ToString());
+        foreach (Transform child in t) Print(child, depth + 1);
+    }
+}

@@ -1,0 +1,169 @@
+// NGUI replacement: the widgets and containers the client uses (roots, labels, sprites, textures,
+// buttons, inputs, sliders, grids, panels and scroll views), with the members it calls.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UIRoot : MonoBehaviour
+{
+    /// <summary>Every enabled root.</summary>
+    public static List<UIRoot> list = new List<UIRoot>();
+
+    void OnEnable()
+    {
+        list.Add(this);
+    }
+
+    void OnDisable()
+    {
+        list.Remove(this);
+    }
+}
+
+public class UIWidget : MonoBehaviour
+{
+    public int width = 100;
+    public int height = 100;
+    public Color color = Color.white;
+
+    public float alpha
+    {
+        get { return color.a; }
+        set { color.a = value; }
+    }
+
+    /// <summary>Puts the widget on whole pixels at its natural scale, keeping a mirrored side mirrored.</summary>
+    public virtual void MakePixelPerfect()
+    {
+        Vector3 pos = transform.localPosition;
+        transform.localPosition = new Vector3(Mathf.RoundToInt(pos.x), Mathf.RoundToInt(pos.y), Mathf.RoundToInt(pos.z));
+        Vector3 scale = transform.localScale;
+        transform.localScale = new Vector3(scale.x < 0 ? -1 : 1, scale.y < 0 ? -1 : 1, 1);
+    }
+}
+
+public class UILabel : UIWidget
+{
+    public string text = string.Empty;
+    /// <summary>Whether the label turns its own text right to left in the Arabic build.</summary>
+    public bool rtlConvert = true;
+}
+
+public class UISprite : UIWidget
+{
+    public string spriteName;
+}
+
+public class UITexture : UIWidget
+{
+    public Texture mainTexture;
+}
+
+public class UIButton : MonoBehaviour
+{
+    public static UIButton current;
+
+    public List<EventDelegate> onClick = new List<EventDelegate>();
+    public bool isEnabled = true;
+    [SerializeField] private string mNormalSprite;
+
+    /// <summary>The sprite the button shows when idle, set on its own sprite.</summary>
+    public string normalSprite
+    {
+        get { return mNormalSprite; }
+        set
+        {
+            mNormalSprite = value;
+            UISprite sprite = GetComponent<UISprite>();
+            if (sprite != null) sprite.spriteName = value;
+        }
+    }
+
+    /// <summary>A click on a disabled button does nothing.</summary>
+    void OnClick()
+    {
+        if (!isEnabled || !enabled) return;
+        current = this;
+        EventDelegate.Execute(onClick);
+        current = null;
+    }
+}
+
+public class UIInput : MonoBehaviour
+{
+    public string value = string.Empty;
+}
+
+public class UISlider : MonoBehaviour
+{
+    public Transform thumb;
+    [SerializeField] private float mValue;
+
+    public float value
+    {
+        get { return mValue; }
+        set { mValue = Mathf.Clamp01(value); }
+    }
+}
+
+public class UIGrid : MonoBehaviour
+{
+    public enum Arrangement
+    {
+        Horizontal,
+        Vertical
+    }
+
+    public Arrangement arrangement = Arrangement.Horizontal;
+    public float cellWidth = 200f;
+    public float cellHeight = 200f;
+    /// <summary>Cells on a line before the next begins; 0 puts them all on one line.</summary>
+    public int maxPerLine;
+    public bool hideInactive = true;
+
+    public void AddChild(Transform trans)
+    {
+        trans.parent = transform;
+    }
+
+    /// <summary>Lays the children out in cells, in order, skipping inactive ones.</summary>
+    public void Reposition()
+    {
+        int i = 0;
+        foreach (Transform child in transform)
+        {
+            if (hideInactive && !child.gameObject.activeSelf) continue;
+            int line = maxPerLine > 0 ? i / maxPerLine : 0;
+            int cell = maxPerLine > 0 ? i % maxPerLine : i;
+            child.localPosition = arrangement == Arrangement.Horizontal
+                ? new Vector3(cell * cellWidth, -line * cellHeight, child.localPosition.z)
+                : new Vector3(line * cellWidth, -cell * cellHeight, child.localPosition.z);
+            i++;
+        }
+    }
+}
+
+public class UIPanel : MonoBehaviour
+{
+    public Vector4 baseClipRegion = new Vector4(0, 0, 500, 150);
+}
+
+[RequireComponent(typeof(UIPanel))]
+public class UIScrollView : MonoBehaviour
+{
+    public UIPanel panel
+    {
+        get { return GetComponent<UIPanel>(); }
+    }
+}
+
+public static class NGUIText
+{
+    public enum Alignment
+    {
+        Automatic,
+        Left,
+        Center,
+        Right,
+        Justified
+    }
+}
