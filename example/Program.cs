@@ -1,5 +1,9 @@
-// The example plays the engine's part: it runs the frames and reads commands from standard input.
+// The example plays the engine's part: it starts the game (MainGame, as the first scene holds it),
+// runs the frames until the login is done, then reads commands from standard input.
+//   open <dialog> <content_id> <data>  data: dragon:<type>, skill:<type>:<skill_id>, or JSON
+//                                      (now+N in it is the server time N seconds on)
 //   new <path> <Component>...         a new object (under the object the path leads to) with components
+//   prefab <path> <Component>...      the same, built as a prefab placeholder: its fields filled with children
 //   call <path> <Component>.<Method> [json args]
 //   set <path> <Component>.<field> <json>   (a string names an object's path for a component field)
 //   click <path>                       an NGUI click on the object
@@ -12,7 +16,9 @@ using System.Globalization;
 using System.Reflection;
 using System.Text;
 using System.Text.Json;
+using System.Text.RegularExpressions;
 using JsonFx.Json;
+using SELSAVIO;
 using UnityEngine;
 
 public static class Program
@@ -22,7 +28,8 @@ public static class Program
         CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
         CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Console.OutputEncoding = Encoding.UTF8;
-        typeof(UITools).ToString();
+        new GameObject("MainGame").AddComponent<MainGame>();
+        Engine.RunUntil(() => AccountProxy.UserID != 0, 5);
         string line;
         while ((line = Console.ReadLine()) != null)
         {
@@ -45,12 +52,19 @@ public static class Program
         string[] words = line.Split(' ', 4, StringSplitOptions.RemoveEmptyEntries);
         switch (words[0])
         {
+            case "open":
+                GKFrameManager.Instance.Show(words[1], words[2], Data(words[2], words[3]));
+                break;
             case "new":
+            case "prefab":
                 int slash = words[1].LastIndexOf('/');
                 Transform parent = slash > 0 ? Object(words[1].Substring(0, slash)).transform : null;
-                GameObject go = new GameObject(words[1].Substring(slash + 1));
+                string[] types = line.Split(' ', StringSplitOptions.RemoveEmptyEntries)[2..];
+                GameObject go = words[0] == "new" ? new GameObject()
+                    : UnityEngine.Object.Instantiate(Prefabs.Load(JsonWriter.Serialize(new Dictionary<string, object> { { "components", types } }), "prefab"));
+                go.name = words[1].Substring(slash + 1);
                 go.transform.SetParent(parent, false);
-                foreach (string type in line.Split(' ', StringSplitOptions.RemoveEmptyEntries)[2..]) go.AddComponent(Type(type));
+                if (words[0] == "new") foreach (string type in types) go.AddComponent(Type(type));
                 break;
             case "call":
                 Component target = Part(words[1], words[2], out string method);
@@ -111,6 +125,30 @@ public static class Program
             default:
                 throw new ArgumentException("unknown command " + words[0]);
         }
+    }
+
+    /// <summary>The JSON data type of the contents that take JSON.</summary>
+    private static readonly Dictionary<string, Type> dataTypes = new Dictionary<string, Type>
+    {
+        { "build_fog_tower_list", typeof(List<MapViewPoint>) },
+    };
+
+    private static object Data(string contentId, string data)
+    {
+        string[] parts = data.Split(':');
+        DragonVO dragon = parts.Length > 1 ? DragonProxy.Instance.dragons.Find(d => d.DragonType.ToString() == parts[1]) : null;
+        switch (parts[0])
+        {
+            case "dragon":
+                return dragon;
+            case "skill":
+                return new Dictionary<string, object>
+                {
+                    { "dragon", dragon }, { "skill", dragon.SkillList.Find(s => s.gds.DRAGON_SKILL_ID.ToString() == parts[2]) }
+                };
+        }
+        data = Regex.Replace(data, @"now\+(\d+)", m => (Settings.ServerTime + int.Parse(m.Groups[1].Value)).ToString());
+        return JsonReader.Deserialize(data, dataTypes[contentId]);
     }
 
     private static GameObject Object(string path)

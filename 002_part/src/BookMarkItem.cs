@@ -1,5 +1,3 @@
-using DG.Tweening;
-using GameFramwork;
 using SELSAVIO;
 using SELSAVIO.I18N;
 using GKClient;

@@ -2,7 +2,6 @@ using UnityEngine;
 using SELSAVIO;
 using SELSAVIO.I18N;
 using System.Collections.Generic;
-using GameConfigure;
 using GKServer;
 
 public class DragonVO : GKClientVO
@@ -504,6 +503,11 @@ public class DragonVO : GKClientVO
                 return DragonProxy.Instance.getDragonTypeName(GDS.DRAGON_TYPE);
             return _name;
         }
+    }
+
+    public string DragonTypeName
+    {
+        get { return DragonProxy.Instance.getDragonTypeName(DragonType); }
     }
 
     public string stageName

@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using SELSAVIO.MVC;
 using SELSAVIO.AssetBundles;
-using SELSAVIO.UI;
 using SELSAVIO.I18N;
 
 using GKClient;

@@ -1,9 +1,7 @@
 using UnityEngine;
-using GameFramwork;
 using GKClient;
 using System;
 using SELSAVIO;
-using GKProto;
 
 public class PlayerAvatarItem : ViewListItem
 {

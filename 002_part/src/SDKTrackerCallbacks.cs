@@ -7,7 +7,6 @@ using SELSAVIO.I18N;
 using GKClient;
 using SELSAVIO;
 using SELSAVIO.Net;
-using WordFilter;
 
 public class SDKTrackerCallbacks : MonoBehaviour
 {

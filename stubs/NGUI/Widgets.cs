@@ -44,6 +44,7 @@ public class UIWidget : MonoBehaviour
 public class UILabel : UIWidget
 {
     public string text = string.Empty;
+    public NGUIText.Alignment alignment = NGUIText.Alignment.Automatic;
     /// <summary>Whether the label turns its own text right to left in the Arabic build.</summary>
     public bool rtlConvert = true;
 }

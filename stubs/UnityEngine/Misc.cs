@@ -226,3 +226,23 @@ namespace UnityEngine
         public Vector3 point;
     }
 }
+
+namespace UnityEngine
+{
+    /// <summary>The values kept on the device, here for the run of the program.</summary>
+    public static class PlayerPrefs
+    {
+        private static readonly System.Collections.Generic.Dictionary<string, int> ints = new System.Collections.Generic.Dictionary<string, int>();
+
+        public static int GetInt(string key, int defaultValue = 0)
+        {
+            int value;
+            return ints.TryGetValue(key, out value) ? value : defaultValue;
+        }
+
+        public static void SetInt(string key, int value)
+        {
+            ints[key] = value;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace GKClient
+{
+    public enum ALERT_LEVEL
+    {
+        NOTICE,
+        WARNING,
+        ERROR
+    }
+}

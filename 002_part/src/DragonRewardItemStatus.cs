@@ -1,0 +1,6 @@
+public enum DragonRewardItemStatus
+{
+    WAIT,
+    AVAILABLE,
+    CLAIMED
+}

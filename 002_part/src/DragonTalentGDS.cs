@@ -1,0 +1,4 @@
+public class DragonTalentGDS
+{
+    public int DRAGON_TALENT_ID;
+}

@@ -1,0 +1,8 @@
+namespace GKServer
+{
+    public enum DragonTravalRewardStatus
+    {
+        NONE,
+        PENDING
+    }
+}

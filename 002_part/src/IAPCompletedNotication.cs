@@ -1,0 +1,11 @@
+using SELSAVIO.MVC;
+
+public class IAPCompletedNotication : Notification
+{
+    public IapGDS iapGDS;
+
+    public IAPCompletedNotication(string name, IapGDS iapGDS) : base(name, iapGDS)
+    {
+        this.iapGDS = iapGDS;
+    }
+}

@@ -1,0 +1,9 @@
+namespace GKClient
+{
+    /// <summary>
+    /// An avatar the player may pick.
+    /// </summary>
+    public class PlayerAvatarVO
+    {
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Where an effect comes from.
+/// </summary>
+public static class PropertySourceConstants
+{
+    public const int DRAGON_SKILL = 5;
+}

@@ -1,0 +1,4 @@
+public static class RewardTypeConstants
+{
+    public const int ITEM = 1;
+}

@@ -1,0 +1,5 @@
+public enum SceneState
+{
+    CITY,
+    MAP
+}
