@@ -5,6 +5,7 @@
 //   new <path> <Component>...         a new object (under the object the path leads to) with components
 //   prefab <path> <Component>...      the same, built as a prefab placeholder: its fields filled with children
 //   call <path> <Component>.<Method> [json args]
+//   invoke <Type>.<member>....<Method> [json args]   a method reached from a class of the game
 //   set <path> <Component>.<field> <json>   (a string names an object's path for a component field)
 //   click <path>                       an NGUI click on the object
 //   mouse <x> <y> | mouse up           the left button goes down (or moves) at x, y, or comes up
@@ -64,41 +65,34 @@ public static class Program
                     : UnityEngine.Object.Instantiate(Prefabs.Load(JsonWriter.Serialize(new Dictionary<string, object> { { "components", types } }), "prefab"));
                 go.name = words[1].Substring(slash + 1);
                 go.transform.SetParent(parent, false);
-                if (words[0] == "new") foreach (string type in types) go.AddComponent(Type(type));
+                if (words[0] == "new") foreach (string name in types) go.AddComponent(Type(name));
                 break;
             case "call":
                 Component target = Part(words[1], words[2], out string method);
-                MethodInfo m = Array.Find(target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic),
-                    mi => mi.Name == method);
-                if (m == null) throw new ArgumentException("no method " + method);
-                ParameterInfo[] ps = m.GetParameters();
-                object[] args = new object[ps.Length];
-                if (words.Length > 3)
+                Invoke(target, target.GetType(), method, words.Length > 3 ? words[3] : null);
+                break;
+            case "invoke":
+                string[] chain = words[1].Split('.');
+                Type type = Array.Find(AppDomain.CurrentDomain.GetAssemblies(), a => a.GetName().Name == "Game").GetType(chain[0]);
+                object owner = null;
+                for (int i = 1; i < chain.Length - 1; i++)
                 {
-                    using (JsonDocument doc = JsonDocument.Parse(words[3]))
-                    {
-                        JsonElement[] given = doc.RootElement.ValueKind == JsonValueKind.Array && (ps.Length != 1 || !ps[0].ParameterType.IsArray && !typeof(System.Collections.IList).IsAssignableFrom(ps[0].ParameterType))
-                            ? new List<JsonElement>(doc.RootElement.EnumerateArray()).ToArray() : new[] { doc.RootElement };
-                        for (int i = 0; i < given.Length; i++) args[i] = Value(given[i], ps[i].ParameterType);
-                    }
+                    MemberInfo member = type.GetMember(chain[i])[0];
+                    owner = member is PropertyInfo p ? p.GetValue(owner) : ((FieldInfo)member).GetValue(owner);
+                    type = owner.GetType();
                 }
-                for (int i = 0; i < ps.Length; i++)
-                {
-                    if (args[i] == null && ps[i].HasDefaultValue) args[i] = ps[i].DefaultValue;
-                }
-                object result = m.Invoke(target, args);
-                if (m.ReturnType != typeof(void)) Console.WriteLine("= " + Show(result));
+                Invoke(owner, type, chain[chain.Length - 1], line.Split(' ', 3).Length > 2 ? line.Split(' ', 3)[2] : null);
                 break;
             case "set":
-                Component owner = Part(words[1], words[2], out string field);
-                FieldInfo f = owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                Component part = Part(words[1], words[2], out string field);
+                FieldInfo f = part.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
                 using (JsonDocument doc = JsonDocument.Parse(words[3]))
                 {
-                    if (f != null) f.SetValue(owner, Value(doc.RootElement, f.FieldType));
+                    if (f != null) f.SetValue(part, Value(doc.RootElement, f.FieldType));
                     else
                     {
-                        PropertyInfo p = owner.GetType().GetProperty(field);
-                        p.SetValue(owner, Value(doc.RootElement, p.PropertyType));
+                        PropertyInfo p = part.GetType().GetProperty(field);
+                        p.SetValue(part, Value(doc.RootElement, p.PropertyType));
                     }
                 }
                 break;
@@ -125,6 +119,31 @@ public static class Program
             default:
                 throw new ArgumentException("unknown command " + words[0]);
         }
+    }
+
+    /// <summary>Calls the method with the JSON args (an array of them, or the one), printing what it gives.</summary>
+    private static void Invoke(object target, Type type, string method, string json)
+    {
+        MethodInfo m = Array.Find(type.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic),
+            mi => mi.Name == method);
+        if (m == null) throw new ArgumentException("no method " + method);
+        ParameterInfo[] ps = m.GetParameters();
+        object[] args = new object[ps.Length];
+        if (json != null)
+        {
+            using (JsonDocument doc = JsonDocument.Parse(json))
+            {
+                JsonElement[] given = doc.RootElement.ValueKind == JsonValueKind.Array && (ps.Length != 1 || !ps[0].ParameterType.IsArray && !typeof(System.Collections.IList).IsAssignableFrom(ps[0].ParameterType))
+                    ? new List<JsonElement>(doc.RootElement.EnumerateArray()).ToArray() : new[] { doc.RootElement };
+                for (int i = 0; i < given.Length; i++) args[i] = Value(given[i], ps[i].ParameterType);
+            }
+        }
+        for (int i = 0; i < ps.Length; i++)
+        {
+            if (args[i] == null && ps[i].HasDefaultValue) args[i] = ps[i].DefaultValue;
+        }
+        object result = m.Invoke(target, args);
+        if (m.ReturnType != typeof(void)) Console.WriteLine("= " + Show(result));
     }
 
     /// <summary>The JSON data type of the contents that take JSON.</summary>

@@ -26,7 +26,7 @@ namespace UnityEngine
         private static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
 
         /// <summary>The length of a frame that Run uses.</summary>
-        public static float frameTime = 0.05f;
+        public static float frameTime = 0.0625f;
 
         public static GameObject[] Objects()
         {

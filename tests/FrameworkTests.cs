@@ -1,0 +1,168 @@
+using System;
+using System.Collections.Generic;
+using GKServer;
+using HarmonyLib;
+using SELSAVIO;
+using SELSAVIO.I18N;
+using SELSAVIO.MVC;
+using UnityEngine;
+using Xunit;
+
+public class FrameworkTests : GameTest
+{
+    static int ticks;
+    static BuildFogTowerItem counted;
+
+    static void CountTick(BuildFogTowerItem __instance)
+    {
+        if (__instance == counted) ticks++;
+    }
+
+    [Fact]
+    public void FogTowerListCountsDownAndSearchesTheMapAtTheClickedTower()
+    {
+        Settings.SetServerTime(1000);
+        GKFrameManager.Instance.Show("build_fog_tower_dialog", "getanduse_item_content", null);
+        List<MapViewPoint> towers = new List<MapViewPoint> { new MapViewPoint { x = 10, y = 20, end_time = 1065 }, new MapViewPoint { x = -3, y = 7, end_time = 1002 } };
+        BuildFogTowerList list = Open<BuildFogTowerList>("build_fog_tower_list_dialog", "build_fog_tower_list", towers);
+        Assert.Equal("Fog towers", list.window.title.text);
+        BuildFogTowerItem[] rows = list.grid.GetComponentsInChildren<BuildFogTowerItem>();
+        Assert.Equal(new[] { "X:10 Y:20", "X:-3 Y:7" }, Array.ConvertAll(rows, r => r.lblCoord.text));
+        Assert.Equal(new Vector3(200, 0, 0), rows[1].transform.localPosition);
+        Engine.Run(3);
+        Assert.Equal("00:01:02", rows[0].lblTime.text);
+        Assert.Equal("00:00:01", rows[1].lblTime.text);
+
+        new Harmony("tests.fog").Patch(AccessTools.Method(typeof(BuildFogTowerItem), "UpdateTime"), prefix: new HarmonyMethod(typeof(FrameworkTests), nameof(CountTick)));
+        ticks = 0;
+        counted = rows[0];
+        rows[0].SetData(towers[0]);
+        Engine.Run(2);
+        Assert.Equal(4, ticks);
+
+        Click(rows[0]);
+        Assert.Null(GameObject.Find("build_fog_tower_list_dialog"));
+        Assert.Null(GameObject.Find("build_fog_tower_dialog"));
+        WorldMap map = MainGame.Instance.map;
+        Assert.True(map.gameObject.activeSelf);
+        Assert.Equal(new[] { 7, 10, 20 }, new[] { map.kingdomId, map.x, map.y });
+    }
+
+    [Fact]
+    public void BookMarkRowShowsItsFieldsByModeAndHandsTheBookmarkOn()
+    {
+        BookMarkItem row = Build<BookMarkItem>();
+        GKView.BookMarkVO mark = new GKView.BookMarkVO { kingdomId = 7, x = 10, y = 20, name = "Home", isNew = true };
+        row.SetData(mark);
+        Assert.Equal(new[] { "[u]K: 7[/u]", "[u]X: 10[/u]", "[u]Y: 20[/u]", "Home", "New" },
+            new[] { row.lblK.text, row.lblX.text, row.lblY.text, row.lblName.text, row.newFlag.text });
+        Assert.Equal(new[] { true, true, false, false },
+            new[] { row.newFlag.gameObject.activeSelf, row.lblName.gameObject.activeSelf, row.txtName.gameObject.activeSelf, row.btnDelete.gameObject.activeSelf });
+        row.SetData(mark, true);
+        Assert.Equal(new[] { false, true, true },
+            new[] { row.lblName.gameObject.activeSelf, row.txtName.gameObject.activeSelf, row.btnDelete.gameObject.activeSelf });
+
+        List<string> handed = new List<string>();
+        row.OnDeleteBookmarkHandler += b => handed.Add("delete " + b.name);
+        row.OnClickBookmarkHandler += b => handed.Add("click " + b.name);
+        row.OnTextChangeHandler += (b, text) => handed.Add("save " + b.name + " as " + text);
+        row.txtName.value = "Castle";
+        row.OnDeleteBookMark();
+        row.OnClickBookMark();
+        row.SaveData();
+        Assert.Equal(new[] { "delete Home", "click Home", "save Home as Castle" }, handed);
+    }
+
+    private class Holder : MonoBehaviour
+    {
+        public readonly List<string> heard = new List<string>();
+
+        void clickItemUse(string id)
+        {
+            heard.Add("use " + id);
+        }
+
+        void clickItemGetUse(string id)
+        {
+            heard.Add("get " + id);
+        }
+    }
+
+    [Fact]
+    public void AvatarRowFindsItsIconShowsThePlayersAvatarAndSendsItsClicksUp()
+    {
+        Holder holder = new GameObject("holder").AddComponent<Holder>();
+        PlayerAvatarItem row = new GameObject("row").AddComponent<PlayerAvatarItem>();
+        row.transform.SetParent(holder.transform);
+        UITexture ico = new GameObject("ico").AddComponent<UITexture>();
+        ico.transform.SetParent(row.transform);
+        row.initUI();
+        Assert.Same(ico, row._ico);
+        row.initData(null);
+        Assert.Equal(3, row.avatar);
+        row.onItemUse();
+        row.onItemGetUse();
+        Assert.Equal(new[] { "use 0", "get 0" }, holder.heard);
+
+        new GameObject("bare").AddComponent<PlayerAvatarItem>().initUI();
+        Assert.Contains("Error: -----Can't find child 'ico' in ResQuickGetItem!", logs);
+    }
+
+    [Fact]
+    public void ContentsGetWindowAndMediatorWhichCloseTogether()
+    {
+        BuildFogTowerList list = Open<BuildFogTowerList>("list_dialog", "build_fog_tower_list", new List<MapViewPoint>());
+        Assert.NotNull(Facade.Instance.RetrieveMediator(BuildFogTowerListMediator.NAME));
+        Assert.Same(list.window.transform, list.transform.parent);
+        bool custom = false;
+        list.window.OnCustomCloseHandler = () => custom = true;
+        Click(list.window.btnClose);
+        Assert.True(custom);
+        Assert.True(list != null);
+        list.window.OnCustomCloseHandler = null;
+        Click(list.window.btnClose);
+        Assert.True(list == null);
+        Assert.Null(GameObject.Find("list_dialog"));
+        Assert.Null(Facade.Instance.RetrieveMediator(BuildFogTowerListMediator.NAME));
+    }
+
+    [Fact]
+    public void NotificationsReachOnlyTheMediatorsListingThem()
+    {
+        List<INotification> heard = Listen("search_map");
+        Facade.Instance.SendNotification(new SDKNotification(false));
+        Assert.Empty(heard);
+        Facade.Instance.SendNotification(new SearchMapNotification(1, 2, 3, true, false, null));
+        Assert.Single(heard);
+        Assert.Equal(3, MainGame.Instance.map.kingdomId);
+    }
+
+    [Fact]
+    public void ListViewReusesRowsByType()
+    {
+        DragonUpgradeSuccess view = Open<DragonUpgradeSuccess>("up_dialog", "dragon_upgrade_success", Dragon(1));
+        List<IListItem> first = new List<IListItem>(view.listView.ItemList);
+        view.SetData(Dragon(1));
+        Assert.Equal(2, first.Count);
+        Assert.Equal(first, view.listView.ItemList);
+        Assert.Equal(2, view.listView.dragPanel.transform.childCount);
+    }
+
+    [Fact]
+    public void I18nFillsPlaceholdersAndGivesBackMissingKeys()
+    {
+        Assert.Equal("Unlocks at Lv.5", I18n.T("common.unlock_at", new Dictionary<string, object> { { "level", 5 } }));
+        Assert.Equal("no.such.key", I18n.T("no.such.key"));
+    }
+
+    [Fact]
+    public void FailedRequestsCallTheFailureCallback()
+    {
+        List<string> calls = new List<string>();
+        NetProxy.Instance.Send("dragon_feed", new Dictionary<string, object> { { "dragon_id", 999 } }, a => calls.Add("ok"), () => calls.Add("refused"));
+        server.Stop();
+        NetProxy.Instance.Close();
+        NetProxy.Instance.Send("payment_refresh", new Dictionary<string, object>(), a => calls.Add("ok"), () => calls.Add("unreachable"));
+        Assert.Equal(new[] { "refused", "unreachable" }, calls);
+    }
+}
