@@ -119,8 +119,6 @@ public class EventDelegate
 /// <summary>A tween moves its value from "from" to "to" over its duration while it plays.</summary>
 public abstract class UITweener : MonoBehaviour
 {
-    public static UITweener current;
-
     public float duration = 1f;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
     [SerializeField] private float mFactor;
@@ -131,12 +129,6 @@ public abstract class UITweener : MonoBehaviour
         enabled = false;
     }
 
-    public float tweenFactor
-    {
-        get { return mFactor; }
-        set { mFactor = Mathf.Clamp01(value); }
-    }
-
     void Update()
     {
         mFactor = Mathf.Clamp01(mFactor + mDirection * Time.unscaledDeltaTime / Mathf.Max(duration, 0.0001f));
@@ -144,9 +136,7 @@ public abstract class UITweener : MonoBehaviour
         if (mDirection > 0 ? mFactor >= 1f : mFactor <= 0f)
         {
             enabled = false;
-            current = this;
             EventDelegate.Execute(onFinished);
-            current = null;
         }
     }
 
@@ -159,11 +149,6 @@ public abstract class UITweener : MonoBehaviour
     public void PlayForward()
     {
         Play(true);
-    }
-
-    public void PlayReverse()
-    {
-        Play(false);
     }
 
     public void ResetToBeginning()

@@ -22,7 +22,6 @@ public class UIRoot : MonoBehaviour
 public class UIWidget : MonoBehaviour
 {
     public int width = 100;
-    public int height = 100;
     public Color color = Color.white;
 
     public float alpha
@@ -61,8 +60,6 @@ public class UITexture : UIWidget
 
 public class UIButton : MonoBehaviour
 {
-    public static UIButton current;
-
     public List<EventDelegate> onClick = new List<EventDelegate>();
     public bool isEnabled = true;
     [SerializeField] private string mNormalSprite;
@@ -82,10 +79,7 @@ public class UIButton : MonoBehaviour
     /// <summary>A click on a disabled button does nothing.</summary>
     void OnClick()
     {
-        if (!isEnabled || !enabled) return;
-        current = this;
-        EventDelegate.Execute(onClick);
-        current = null;
+        if (isEnabled && enabled) EventDelegate.Execute(onClick);
     }
 }
 
@@ -108,37 +102,20 @@ public class UISlider : MonoBehaviour
 
 public class UIGrid : MonoBehaviour
 {
-    public enum Arrangement
-    {
-        Horizontal,
-        Vertical
-    }
-
-    public Arrangement arrangement = Arrangement.Horizontal;
     public float cellWidth = 200f;
-    public float cellHeight = 200f;
-    /// <summary>Cells on a line before the next begins; 0 puts them all on one line.</summary>
-    public int maxPerLine;
-    public bool hideInactive = true;
 
     public void AddChild(Transform trans)
     {
         trans.parent = transform;
     }
 
-    /// <summary>Lays the children out in cells, in order, skipping inactive ones.</summary>
+    /// <summary>Lays the active children out in a row of cells, in order.</summary>
     public void Reposition()
     {
         int i = 0;
         foreach (Transform child in transform)
         {
-            if (hideInactive && !child.gameObject.activeSelf) continue;
-            int line = maxPerLine > 0 ? i / maxPerLine : 0;
-            int cell = maxPerLine > 0 ? i % maxPerLine : i;
-            child.localPosition = arrangement == Arrangement.Horizontal
-                ? new Vector3(cell * cellWidth, -line * cellHeight, child.localPosition.z)
-                : new Vector3(line * cellWidth, -cell * cellHeight, child.localPosition.z);
-            i++;
+            if (child.gameObject.activeSelf) child.localPosition = new Vector3(i++ * cellWidth, 0, child.localPosition.z);
         }
     }
 }

@@ -42,10 +42,8 @@ namespace UnityEngine
         /// <summary>Advances one frame of the given length.</summary>
         public static void Step(float deltaTime)
         {
-            Time.frameCount++;
             Time.unscaledDeltaTime = deltaTime;
-            Time.deltaTime = deltaTime * Time.timeScale;
-            Time.time += Time.deltaTime;
+            Time.time += deltaTime * Time.timeScale;
             Time.realtimeSinceStartup += deltaTime;
 
             while (true)
@@ -87,7 +85,6 @@ namespace UnityEngine
                 if (mb.started && Live(mb)) Call(mb, "OnGUI");
             }
             Input.down = false;
-            Input.up = false;
         }
 
         /// <summary>Runs frames of frameTime until the given seconds have passed.</summary>
@@ -116,7 +113,6 @@ namespace UnityEngine
 
         public static void MouseUp()
         {
-            Input.up = Input.held;
             Input.held = false;
         }
 
@@ -141,9 +137,8 @@ namespace UnityEngine
             lock (posted) posted.Clear();
             Resources.prefabs.Clear();
             Time.time = Time.realtimeSinceStartup = 0;
-            Time.frameCount = 0;
             Time.timeScale = 1;
-            Input.held = Input.down = Input.up = false;
+            Input.held = Input.down = false;
         }
 
         /// <summary>Finds an object by name or by a path of names ending in it ('/a/b' starts at a root).</summary>

@@ -45,25 +45,20 @@ namespace UnityEngine
     public static class Time
     {
         public static float time { get; internal set; }
-        public static float deltaTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
         /// <summary>Seconds since start that Time.timeScale does not slow down.</summary>
         public static float realtimeSinceStartup { get; internal set; }
         public static float timeScale { get; set; } = 1f;
-        public static int frameCount { get; internal set; }
     }
 
     public static class Input
     {
         internal static bool held;
         internal static bool down;
-        internal static bool up;
 
         public static Vector3 mousePosition { get; internal set; }
 
         public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
-        public static bool GetMouseButton(int button) { return button == 0 && held; }
-        public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
     }
 
     /// <summary>Reads assets from the Resources folder beside the running program.</summary>
@@ -223,7 +218,6 @@ namespace UnityEngine
 
     public struct RaycastHit
     {
-        public Vector3 point;
     }
 }
 
@@ -232,17 +226,10 @@ namespace UnityEngine
     /// <summary>The values kept on the device, here for the run of the program.</summary>
     public static class PlayerPrefs
     {
-        private static readonly System.Collections.Generic.Dictionary<string, int> ints = new System.Collections.Generic.Dictionary<string, int>();
-
+        /// <summary>Nothing is kept on this stand-in device yet, so every key gives its default.</summary>
         public static int GetInt(string key, int defaultValue = 0)
         {
-            int value;
-            return ints.TryGetValue(key, out value) ? value : defaultValue;
-        }
-
-        public static void SetInt(string key, int value)
-        {
-            ints[key] = value;
+            return defaultValue;
         }
     }
 }

@@ -74,17 +74,6 @@ namespace UnityEngine
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
             if (go != null) go.transform.root.gameObject.keepOnLoad = true;
         }
-
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            foreach (GameObject go in Engine.Objects())
-            {
-                if (!go.activeInHierarchy) continue;
-                T found = go.GetComponent(typeof(T)) as T;
-                if (found != null) return found;
-            }
-            return null;
-        }
     }
 
     public sealed class GameObject : Object
@@ -178,11 +167,6 @@ namespace UnityEngine
         public T GetComponent<T>()
         {
             return (T)(object)GetComponent(typeof(T));
-        }
-
-        public Component GetComponent(string type)
-        {
-            return components.Find(c => c.GetType().Name == type && !c.destroyed);
         }
 
         public T[] GetComponents<T>()
@@ -285,8 +269,6 @@ namespace UnityEngine
             set { m_gameObject.name = value; }
         }
 
-        public string tag;
-
         public Component GetComponent(Type type)
         {
             return m_gameObject.GetComponent(type);
@@ -335,11 +317,6 @@ namespace UnityEngine
                 }
             }
         }
-
-        public bool isActiveAndEnabled
-        {
-            get { return m_enabled && gameObject.activeInHierarchy; }
-        }
     }
 
     public class MonoBehaviour : Behaviour
@@ -378,16 +355,6 @@ namespace UnityEngine
         {
             return Engine.StartCoroutine(this, routine);
         }
-
-        public void StopAllCoroutines()
-        {
-            Engine.coroutines.RemoveAll(c => c.owner == this);
-        }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
-        }
     }
 
     public sealed class Coroutine
@@ -398,11 +365,7 @@ namespace UnityEngine
         internal bool done;
     }
 
-    public class YieldInstruction
-    {
-    }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal float seconds;
 
