@@ -8,7 +8,7 @@ using SELSAVIO.MVC;
 using UnityEngine;
 
 /// <summary>
-/// The connection to the game server: one JSON line a request, one a answer. An answer seeds the
+/// The connection to the game server: one JSON line a request, one an answer. An answer seeds the
 /// data it holds, tells of each dragon it changed, and then calls the caller back.
 /// </summary>
 public class NetProxy : Proxy
