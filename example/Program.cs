@@ -167,7 +167,8 @@ public static class Program
                 };
         }
         data = Regex.Replace(data, @"now\+(\d+)", m => (Settings.ServerTime + int.Parse(m.Groups[1].Value)).ToString());
-        return JsonReader.Deserialize(data, dataTypes[contentId]);
+        Type type;
+        return JsonReader.Deserialize(data, dataTypes.TryGetValue(contentId, out type) ? type : typeof(object));
     }
 
     private static GameObject Object(string path)
