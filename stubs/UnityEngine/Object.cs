@@ -61,6 +61,7 @@ namespace UnityEngine
             return Prefabs.Clone(original);
         }
 
+        /// <summary>Destroys at once, where Unity waits for the end of the frame.</summary>
         public static void Destroy(Object obj)
         {
             if (obj is GameObject go) go.DestroyTree();
