@@ -192,7 +192,7 @@ namespace UnityEngine
             return result;
         }
 
-        private static MethodInfo Lookup(Type type, string name)
+        internal static MethodInfo Lookup(Type type, string name)
         {
             string key = type.AssemblyQualifiedName + ":" + name;
             MethodInfo found;
