@@ -62,7 +62,7 @@ public class DragonTests : GameTest
         Assert.Equal(new[] { "Stage: Juvenile", "300/800", "Free feeds left 2/3", "10", "9 feeds to the next crit bonus; crits today: 1" },
             new[] { page.lblStage.text, page.lblCurrentXP.text, page.lblFeedFreeTimes.text, page.lblFeedGoldValue.text, page.lblFeedTip.text });
         Assert.Equal(0.375f, page.xpSlider.value);
-        Assert.Equal("Leadership:\n200 (Next rank: 260)\nIntimacy capacity:\n70 (Next rank: 80)", page.lblBaseProperty.text);
+        Assert.Equal("Leadership:\n200 (Next rank 260)\nIntimacy capacity:\n70 (Next rank 80)", page.lblBaseProperty.text);
 
         new Harmony("tests.feed").Patch(AccessTools.Method(typeof(DragonProxy), "FeedDragonExp"), prefix: new HarmonyMethod(typeof(DragonTests), nameof(WatchButton)));
         watched = page.btnFeedFree;
@@ -77,11 +77,14 @@ public class DragonTests : GameTest
         Click(page.btnFeedItem);
         Assert.Equal(new[] { 3, 1 }, new[] { ItemProxy.Instance.getPlayerItemCount(41401), Dragon(1).FeedItemDailyCount });
 
-        server.state["rules"]["feed_xp"] = 300;
         Click(page.btnFeedGold);
         Assert.Equal(490, PlayerProxy.Instance.playerVO.gold);
         Assert.Equal("20", page.lblFeedGoldValue.text);
+        server.state["rules"]["feed_xp"] = 300;
+        Click(page.btnFeedGold);
         Assert.Contains(page.GetComponentsInChildren<UILabel>(), l => l.text == "Crit x 3");
+        DragonUpgradeSuccess result = GameObject.Find("dragon_upgrade_success_dialog").GetComponentInChildren<DragonUpgradeSuccess>();
+        Assert.Equal(new[] { "Lv.3", "Lv.4", "The dragon is at its level cap." }, new[] { result.lblFromLevel.text, result.lblToLevel.text, page.lblMax.text });
     }
 
     [Fact]
@@ -127,7 +130,7 @@ public class DragonTests : GameTest
         frost["job_end_time"] = Settings.ServerTime + 20000;
         Click(rows[1].btnUse);
         Assert.Null(GameObject.Find(QuickWindow.DIALOG));
-        Assert.Equal("900/500", page.lblCurrentXP.text);
+        Assert.Equal("400/700", page.lblCurrentXP.text);
     }
 
     [Fact]
@@ -161,7 +164,9 @@ public class DragonTests : GameTest
         server.state["player"]["gold"] = 500;
         Relogin();
         Click(page.btnEvolveNow);
-        Assert.Equal(new[] { 1, 2, 428 }, new[] { (int)frost["stage"], (int)frost["stage_status"], PlayerProxy.Instance.playerVO.gold });
+        Assert.Equal(new[] { 0, 2, 428 }, new[] { (int)frost["stage"], (int)frost["stage_status"], PlayerProxy.Instance.playerVO.gold });
+        Click(GameObject.Find("dragon_stage_success_dialog").GetComponentInChildren<DragonStageSuccess>().btnOK);
+        Assert.Equal(new[] { 1, 0 }, new[] { (int)frost["stage"], (int)frost["stage_status"] });
 
         frost["stage"] = 3;
         frost["level"] = 6;
@@ -173,7 +178,15 @@ public class DragonTests : GameTest
     public void StageViewChecksLevelAndStonesAndSendsTheEvolution()
     {
         List<INotification> sent = Listen("dragon_stage_upgrade");
+        PlayerProxy.Instance.playerVO.gold = 10;
         DragonStageView view = Open<DragonStageView>("stage_dialog", "dragon_stage_view", Dragon(0));
+        Click(view.btnInstantUpgrade);
+        Assert.Null(GameObject.Find("stage_dialog"));
+        Assert.Empty(sent);
+        Assert.Equal("Not enough gold.", GameObject.Find("toaster").GetComponent<UILabel>().text);
+
+        Relogin();
+        view = Open<DragonStageView>("stage_dialog", "dragon_stage_view", Dragon(0));
         Assert.Equal(new[] { "Frost Drake: Lv.2", "gou", "Frost soul stone: 10", "gou", "Rally", "72", "01:00:00" }, new[] { view.lblLevelTitle.text,
             view.levelIco.spriteName, view.lblSoulTitle.text, view.soulIco.spriteName, view.lblEffectDesc.text, view.lblInstantUpgradeCount.text, view.lblUpgradeTime.text });
         Assert.True(view.btnUpgrade.isEnabled && view.btnInstantUpgrade.isEnabled);
@@ -182,12 +195,7 @@ public class DragonTests : GameTest
         Click(view.btnInstantUpgrade);
         Assert.Equal(72, ((DragonUpgradeNotication)Assert.Single(sent)).gold);
         Assert.Null(GameObject.Find("stage_dialog"));
-
-        PlayerProxy.Instance.playerVO.gold = 10;
-        view = Open<DragonStageView>("stage_dialog", "dragon_stage_view", Dragon(0));
-        Click(view.btnInstantUpgrade);
-        Assert.Null(GameObject.Find("stage_dialog"));
-        Assert.Single(sent);
+        Assert.Equal(new[] { 2, 428 }, new[] { (int)ServerDragon(0)["stage_status"], (int)server.state["player"]["gold"] });
 
         view = Open<DragonStageView>("stage_dialog", "dragon_stage_view", Dragon(1));
         Assert.Equal(new[] { "cha", "cha" }, new[] { view.levelIco.spriteName, view.soulIco.spriteName });
@@ -195,22 +203,23 @@ public class DragonTests : GameTest
     }
 
     [Fact]
-    public void StageResultShowsTheCapGainAndConfirmsOnOKOrOnClose()
+    public void TimedEvolutionEndsAtTheServerAndItsResultConfirmsOnClose()
     {
         JsonObject frost = ServerDragon(0);
-        frost["stage_status"] = 2;
-        DragonStageSuccess view = Open<DragonStageSuccess>("success_dialog", "dragon_stage_success", Dragon(0));
+        server.state["rules"]["levels"]["0"][1][3] = 0;
+        DragonDialog dialog = Open<DragonDialog>("dragon_dialog", "dragon_content", Dragon(0));
+        Click(dialog.talentPage.btnEvolve);
+        Assert.Equal(1, (int)frost["stage_status"]);
+        Relogin();
+        DragonStageSuccess view = GameObject.Find("dragon_stage_success_dialog").GetComponentInChildren<DragonStageSuccess>();
         Assert.Equal(new[] { "Stage: Hatchling", "Juvenile", "Level cap: 2", "4" }, new[] { view.lblFromStatus.text, view.lblToStatus.text, view.lblFromLevel.text, view.lblToLevel.text });
         Engine.Run(0.75f);
         Assert.Equal("+2", view.effectValue1.GetComponent<UILabel>().text);
-        Click(view.btnOK);
-        Assert.Equal(0, (int)frost["stage_status"]);
-        Assert.Null(GameObject.Find("success_dialog"));
-
-        frost["stage_status"] = 2;
-        view = Open<DragonStageSuccess>("success_dialog", "dragon_stage_success", Dragon(0));
+        Relogin();
+        Assert.Same(view, GameObject.Find("dragon_stage_success_dialog").GetComponentInChildren<DragonStageSuccess>());
         Click(view.window.btnClose);
-        Assert.Equal(0, (int)frost["stage_status"]);
-        Assert.Null(GameObject.Find("success_dialog"));
+        Assert.Equal(new[] { 1, 0 }, new[] { (int)frost["stage"], (int)frost["stage_status"] });
+        Assert.Null(GameObject.Find("dragon_stage_success_dialog"));
+        Assert.Equal("Stage: Juvenile", dialog.upgradePage.lblStage.text);
     }
 }

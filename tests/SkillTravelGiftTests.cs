@@ -91,14 +91,14 @@ public class SkillTravelGiftTests : GameTest
     [Fact]
     public void TravelClosesAtZeroShowsWhenNothingCameBackAndGoesToTheMap()
     {
-        server.state["rules"]["travel_seconds"] = 2;
+        server.state["rules"]["travel_seconds"] = 0;
         server.state["rules"]["travel_rewards"] = new JsonArray();
         DragonTravalConfirm view = Open<DragonTravalConfirm>("dragon_traval_dialog", "dragon_traval_confirm", Dragon(0));
         Click(view.btnSet);
         ServerClock();
         Engine.Run(3);
         Assert.Null(GameObject.Find("dragon_traval_dialog"));
-        DragonProxy.Instance.FinishTraval(Dragon(0), () => { }, null);
+        Relogin();
         view = Open<DragonTravalConfirm>("dragon_traval_dialog", "dragon_traval_confirm", Dragon(0));
         Assert.True(view.empty.activeSelf);
         Assert.Equal("[242217]No items this time.", view.lblCenterDesc.text);

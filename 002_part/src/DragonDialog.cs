@@ -22,13 +22,16 @@ public class DragonDialog : GKContent
 }
 
 /// <summary>
-/// Keeps both pages on the dragon's latest state, and asks for the evolutions they send.
+/// Keeps both pages on the dragon's latest state, and opens the stage result when the dragon
+/// waits for confirmation and the level-up result when its level rises.
 /// </summary>
 public class DragonDialogMediator : GKContentMediator
 {
     public new const string NAME = "DragonDialogMediator";
 
     private DragonVO dragon;
+    private int level;
+    private bool waiting;
 
     public DragonDialogMediator(object viewComponent) : base(NAME, viewComponent)
     {
@@ -39,26 +42,32 @@ public class DragonDialogMediator : GKContentMediator
         dragon = data as DragonVO;
         SetTitle(dragon.name);
         (ViewComponent as DragonDialog).SetData(dragon);
+        level = dragon.level;
+        ShowResults(dragon);
     }
 
     public override IDictionary<string, Action<INotification>> ListNotificationInterests()
     {
         return new Dictionary<string, Action<INotification>>
         {
-            { "update_dragon_status", UpdateData },
-            { "dragon_stage_upgrade", StageUpgrade }
+            { "update_dragon_status", UpdateData }
         };
     }
 
     private void UpdateData(INotification note)
     {
         DragonVO updated = (note as DragonUpgradeNotication).dragon;
-        if (updated.id == dragon.id) (ViewComponent as DragonDialog).SetData(updated);
+        if (updated.id != dragon.id) return;
+        (ViewComponent as DragonDialog).SetData(updated);
+        ShowResults(updated);
     }
 
-    private void StageUpgrade(INotification note)
+    /// <summary>Each result opens once: the stage result as the dragon starts waiting, the level-up one as its level rises.</summary>
+    private void ShowResults(DragonVO updated)
     {
-        DragonUpgradeNotication upgrade = note as DragonUpgradeNotication;
-        DragonProxy.Instance.StageUpgrade(upgrade.dragon, upgrade.gold);
+        if (updated.IsStagingNeedConfirm && !waiting) GKFrameManager.Instance.Show("dragon_stage_success_dialog", "dragon_stage_success", updated);
+        if (updated.level > level) GKFrameManager.Instance.Show("dragon_upgrade_success_dialog", "dragon_upgrade_success", updated);
+        waiting = updated.IsStagingNeedConfirm;
+        level = updated.level;
     }
 }

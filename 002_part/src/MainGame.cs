@@ -29,6 +29,7 @@ public class MainGame : MonoBehaviour
         map.gameObject.SetActive(false);
         facade.RegisterMediator(new LoginMediator());
         facade.RegisterMediator(new WorldMapMediator(map));
+        facade.RegisterMediator(new DragonStageUpgradeMediator());
         new GameObject("SDKTrackerCallbacks").AddComponent<SDKTrackerCallbacks>();
     }
 

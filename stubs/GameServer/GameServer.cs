@@ -1,7 +1,7 @@
 // Game server stand-in (a game's server, not rebuilt): listens on 127.0.0.1, answers one JSON line
 // per request line, and keeps the player's state read from a JSON file. Each request is applied
-// to the state plainly, with the numbers of the state file's "rules"; it does no game rule beyond
-// that. Requests are {"header":{"no":N,"cmd":"…"},"body":{…}}; answers add "succ" (1 or 0) to the
+// to the state plainly, with the numbers of the state file's "rules"; beyond that it only raises a
+// dragon's level with its XP and settles the timed evolutions and travels that are over. Requests are {"header":{"no":N,"cmd":"…"},"body":{…}}; answers add "succ" (1 or 0) to the
 // header, and a body of what changed, or {"error_no","error_msg"}.
 //   dotnet run --project stubs/GameServer -- <port> <state.json>
 using System;
@@ -93,6 +93,7 @@ public class GameServer
 
     public JsonObject Handle(string cmd, JsonObject body)
     {
+        Settle();
         JsonObject answer = new JsonObject();
         JsonObject dragon = body.ContainsKey("dragon_id") ? Dragon((long)body["dragon_id"]) : null;
         int gold = body.ContainsKey("gold") ? (int)body["gold"] : 0;
@@ -118,15 +119,16 @@ public class GameServer
                 if (gold > 0)
                 {
                     SpendGold(gold, answer);
-                    dragon["stage"] = (int)dragon["stage"] + 1;
                     dragon["stage_status"] = 2;
                 }
                 else
                 {
                     dragon["stage_status"] = 1;
+                    dragon["job_end_time"] = Now + (int)Level(dragon, TopLevel(dragon))[3];
                 }
                 break;
             case "dragon_stage_confirm":
+                dragon["stage"] = (int)dragon["stage"] + 1;
                 dragon["stage_status"] = 0;
                 break;
             case "dragon_use_talent":
@@ -144,9 +146,7 @@ public class GameServer
                 dragon["job_end_time"] = Now + (int)Rules["travel_seconds"];
                 break;
             case "dragon_finish_traval":
-                dragon["state"] = 3;
-                dragon["travel_reward_status"] = 1;
-                dragon["travel_reward"] = Rules["travel_rewards"].DeepClone();
+                FinishTravel(dragon);
                 break;
             case "dragon_claim_traval":
                 JsonArray rewards = new JsonArray();
@@ -172,8 +172,52 @@ public class GameServer
             default:
                 throw new InvalidOperationException("unknown cmd " + cmd);
         }
-        if (dragon != null) answer["dragon"] = dragon.DeepClone();
+        if (dragon == null) return answer;
+        while ((int)dragon["level"] < TopLevel(dragon) && (int)dragon["exp"] >= (int)Level(dragon, (int)dragon["level"])[2])
+        {
+            dragon["level"] = (int)dragon["level"] + 1;
+        }
+        answer["dragon"] = dragon.DeepClone();
         return answer;
+    }
+
+    /// <summary>Ends each timed evolution (then waiting for confirmation) and travel that is over.</summary>
+    private void Settle()
+    {
+        foreach (JsonNode d in state["dragons"].AsArray())
+        {
+            if ((int)d["job_end_time"] > Now) continue;
+            if ((int)d["stage_status"] == 1) d["stage_status"] = 2;
+            if ((int)d["state"] == 4) FinishTravel(d.AsObject());
+        }
+    }
+
+    private void FinishTravel(JsonObject dragon)
+    {
+        dragon["state"] = 3;
+        dragon["travel_reward_status"] = 1;
+        dragon["travel_reward"] = Rules["travel_rewards"].DeepClone();
+    }
+
+    /// <summary>The rules' [level, stage, exp, evolution seconds] row of the dragon's type.</summary>
+    private JsonArray Level(JsonObject dragon, int level)
+    {
+        foreach (JsonNode row in Rules["levels"][dragon["dragon_type"].ToString()].AsArray())
+        {
+            if ((int)row[0] == level) return row.AsArray();
+        }
+        throw new InvalidOperationException("no level " + level);
+    }
+
+    /// <summary>The top level of the dragon's current stage.</summary>
+    private int TopLevel(JsonObject dragon)
+    {
+        int top = 0;
+        foreach (JsonNode row in Rules["levels"][dragon["dragon_type"].ToString()].AsArray())
+        {
+            if ((int)row[1] == (int)dragon["stage"]) top = (int)row[0];
+        }
+        return top;
     }
 
     private JsonObject Dragon(long id)
