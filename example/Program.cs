@@ -10,7 +10,7 @@
 //   click <path>                       an NGUI click on the object
 //   mouse <x> <y> | mouse up           the left button goes down (or moves) at x, y, or comes up
 //   wait <seconds>                     runs the frames
-//   show [path]                        the active objects with their labels, sprites, buttons, sliders
+//   show [path]                        the active objects with their labels, sprites, buttons, sliders, meshes
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -235,6 +235,9 @@ public static class Program
                     break;
                 case UIInput input:
                     sb.Append(" input:\"").Append(input.value).Append('"');
+                    break;
+                case MeshFilter filter when filter.sharedMesh != null:
+                    sb.Append(" mesh:").Append(filter.sharedMesh.vertices.Length).Append(" vertices, ").Append(filter.sharedMesh.triangles.Length / 3).Append(" triangles");
                     break;
             }
         }

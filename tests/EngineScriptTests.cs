@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using HarmonyLib;
 using UnityEngine;
 using Xunit;
 
@@ -106,7 +105,7 @@ public class EngineScriptTests : SceneTest
     }
 
     [Fact]
-    public void HexTileTakesItsOwnMeshAndWarnsOfTexturesThatDoNotRepeat()
+    public void HexTileTakesItsOwnMeshDrawsAHexagonAndWarnsOfTexturesThatDoNotRepeat()
     {
         HexTile shared = Inactive<HexTile>("shared");
         MeshFilter filter = shared.GetComponent<MeshFilter>();
@@ -119,19 +118,12 @@ public class EngineScriptTests : SceneTest
             new Material("plain"),
         };
         shared.gameObject.SetActive(true);
-        HexTile bare = new GameObject("bare").AddComponent<HexTile>();
         Engine.Step(0.1f);
-        Assert.NotSame(common, filter.sharedMesh);
+        Assert.Empty(common.vertices);
         Assert.Equal("hex Instance", filter.sharedMesh.name);
-        Assert.Equal("Curve Line Mesh", bare.GetComponent<MeshFilter>().sharedMesh.name);
+        Assert.Equal(new Vector3(0.5f, Mathf.Sin(Mathf.PI / 3f), 0), filter.sharedMesh.vertices[2]);
+        Assert.Equal(new[] { 0, 2, 1, 0, 3, 2, 0, 4, 3, 0, 5, 4, 0, 6, 5, 0, 1, 6 }, filter.sharedMesh.triangles);
         Assert.Equal(new[] { "Warning: Main texture of clamped should have 'Repeat' wrap mode" }, logs);
-    }
-
-    static readonly List<Vector3> puts = new List<Vector3>();
-
-    static void RecordPut(Vector3 mousePosition)
-    {
-        puts.Add(mousePosition);
     }
 
     [Fact]
@@ -150,14 +142,19 @@ public class EngineScriptTests : SceneTest
         }
         Assert.Equal(3, hex.tileLib[12]);
 
-        new Harmony("tests.hex").Patch(AccessTools.Method(typeof(HexTest), "PutTile"), prefix: new HarmonyMethod(typeof(EngineScriptTests), nameof(RecordPut)));
-        puts.Clear();
+        Camera camera = new GameObject("camera").AddComponent<Camera>();
+        camera.transform.position = new Vector3(-100, -50, -10);
         Engine.MouseDown(10, 20);
         Engine.Step(0.1f);
         Engine.Step(0.1f);
+        HexTile put = Assert.Single(hex.GetComponentsInChildren<HexTile>());
+        Assert.Equal(new Vector3(-90, -30, -10), put.transform.position);
+        Assert.Equal(7, put.GetComponent<MeshFilter>().sharedMesh.vertices.Length);
         Engine.MouseUp();
         Engine.Step(0.1f);
-        Assert.Equal(new[] { new Vector3(10, 20, 0) }, puts);
+        Engine.MouseDown(30, 20);
+        Engine.Step(0.1f);
+        Assert.Equal(2, hex.GetComponentsInChildren<HexTile>().Length);
     }
 
     [Fact]

@@ -112,6 +112,8 @@ public class HexTest : MonoBehaviour {
     /// </summary>
     private void PutTile(Vector3 mousePosition)
     {
-
+        GameObject tile = new GameObject("tile", typeof(HexTile));
+        tile.transform.SetParent(transform, false);
+        tile.transform.position = Camera.main.ScreenToWorldPoint(mousePosition);
     }
 }

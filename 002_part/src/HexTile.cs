@@ -40,6 +40,17 @@ public class HexTile : MonoBehaviour {
     /// </summary>
     private void RebuildMesh()
     {
-
+        // A flat hexagon of radius 1: the centre, then the six corners, and a triangle to each side.
+        Vector3[] vertices = new Vector3[7];
+        int[] triangles = new int[18];
+        for (int i = 0; i < 6; i++)
+        {
+            float angle = i * Mathf.PI / 3f;
+            vertices[i + 1] = new Vector3(Mathf.Cos(angle), Mathf.Sin(angle), 0);
+            triangles[i * 3 + 1] = (i + 1) % 6 + 1;
+            triangles[i * 3 + 2] = i + 1;
+        }
+        mesh.vertices = vertices;
+        mesh.triangles = triangles;
     }
 }

@@ -160,6 +160,8 @@ namespace UnityEngine
 
     public class Mesh : Object
     {
+        public Vector3[] vertices = new Vector3[0];
+        public int[] triangles = new int[0];
     }
 
     public class MeshFilter : Component
@@ -167,14 +169,18 @@ namespace UnityEngine
         private bool ownMesh;
         public Mesh sharedMesh;
 
-        /// <summary>Gives this filter its own copy of the shared mesh the first time it is read.</summary>
+        /// <summary>Gives this filter its own copy of the shared mesh the first time it is read, or a new mesh when it has none.</summary>
         public Mesh mesh
         {
             get
             {
-                if (sharedMesh != null && !ownMesh)
+                if (sharedMesh == null)
                 {
-                    sharedMesh = new Mesh { name = sharedMesh.name + " Instance" };
+                    mesh = new Mesh();
+                }
+                else if (!ownMesh)
+                {
+                    sharedMesh = new Mesh { name = sharedMesh.name + " Instance", vertices = sharedMesh.vertices, triangles = sharedMesh.triangles };
                     ownMesh = true;
                 }
                 return sharedMesh;
@@ -204,6 +210,26 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
+        /// <summary>The first enabled camera of the scene; tags are not kept, so it stands for the one tagged MainCamera.</summary>
+        public static Camera main
+        {
+            get
+            {
+                foreach (GameObject go in Engine.all)
+                {
+                    Camera camera = go.GetComponent<Camera>();
+                    if (camera != null && camera.enabled && go.activeInHierarchy) return camera;
+                }
+                return null;
+            }
+        }
+
+        /// <summary>The world point of a screen point: the inverse of WorldToScreenPoint.</summary>
+        public Vector3 ScreenToWorldPoint(Vector3 position)
+        {
+            return transform.TransformPoint(position);
+        }
+
         public Vector3 WorldToScreenPoint(Vector3 position)
         {
             return transform.InverseTransformPoint(position);
