@@ -6,6 +6,7 @@
 //   prefab <path> <Component>...      the same, built as a prefab placeholder: its fields filled with children
 //   call <path> <Component>.<Method> [json args]
 //   invoke <Type>.<member>....<Method> [json args]   a method reached from a class of the game
+//                                      (a callback left null prints what it is handed)
 //   set <path> <Component>.<field> <json>   (a string names an object's path for a component field)
 //   click <path>                       an NGUI click on the object
 //   mouse <x> <y> | mouse up           the left button goes down (or moves) at x, y, or comes up
@@ -141,9 +142,19 @@ public static class Program
         for (int i = 0; i < ps.Length; i++)
         {
             if (args[i] == null && ps[i].HasDefaultValue) args[i] = ps[i].DefaultValue;
+            else if (args[i] == null && ps[i].ParameterType.IsGenericType && ps[i].ParameterType.GetGenericTypeDefinition() == typeof(Action<>))
+            {
+                args[i] = typeof(Program).GetMethod(nameof(Callback), BindingFlags.NonPublic | BindingFlags.Static).MakeGenericMethod(ps[i].ParameterType.GetGenericArguments()).Invoke(null, null);
+            }
         }
         object result = m.Invoke(target, args);
         if (m.ReturnType != typeof(void)) Console.WriteLine("= " + Show(result));
+    }
+
+    /// <summary>A callback that prints what it is handed.</summary>
+    private static Action<T> Callback<T>()
+    {
+        return value => Console.WriteLine("callback: " + Show(value));
     }
 
     /// <summary>The JSON data type of the contents that take JSON.</summary>

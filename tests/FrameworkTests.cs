@@ -31,7 +31,7 @@ public class FrameworkTests : GameTest
         Assert.Equal(new Vector3(200, 0, 0), rows[1].transform.localPosition);
         Engine.Run(3);
         Assert.Equal("00:01:02", rows[0].lblTime.text);
-        Assert.Equal("00:00:01", rows[1].lblTime.text);
+        Assert.Equal("00:00:00", rows[1].lblTime.text);
 
         new Harmony("tests.fog").Patch(AccessTools.Method(typeof(BuildFogTowerItem), "UpdateTime"), prefix: new HarmonyMethod(typeof(FrameworkTests), nameof(CountTick)));
         ticks = 0;

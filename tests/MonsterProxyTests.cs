@@ -51,6 +51,9 @@ public class MonsterProxyTests : GameTest
         Monster made = null;
         Proxy.InstantiateMonster(6, m => made = m);
         Assert.True(made != null);
+        GameObject model = null;
+        Proxy.loadAvatarAnimator(6, null, null, m => model = m);
+        Assert.Same(Resources.Load<GameObject>("Textures/localbundle/monster_level_10"), model);
         Transform parent = new GameObject("parent").transform;
         made.transform.localPosition = new Vector3(1, 2, 3);
         made.transform.localScale = new Vector3(2, 2, 2);

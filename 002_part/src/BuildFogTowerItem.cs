@@ -27,13 +27,9 @@ public class BuildFogTowerItem : MonoBehaviour
 
 	void UpdateTime()
 	{
-		// When the time reaches 0 the label keeps its last value.
-		if (this.vo.left_time > 0)
+		if (lblTime.gameObject.activeInHierarchy)
 		{
-			if (lblTime.gameObject.activeInHierarchy)
-			{
-				lblTime.text = Formatter.FormatTime(vo.left_time, false);
-			}
+			lblTime.text = Formatter.FormatTime(vo.left_time, false);
 		}
 	}
 	public void Click()

@@ -42,7 +42,13 @@ public class UIWidget : MonoBehaviour
 
 public class UILabel : UIWidget
 {
-    public string text = string.Empty;
+    private string m_text = string.Empty;
+    /// <summary>As NGUI does, a null text is kept as an empty one.</summary>
+    public string text
+    {
+        get { return m_text; }
+        set { m_text = value ?? string.Empty; }
+    }
     public NGUIText.Alignment alignment = NGUIText.Alignment.Automatic;
     /// <summary>Whether the label turns its own text right to left in the Arabic build.</summary>
     public bool rtlConvert = true;
