@@ -95,6 +95,11 @@ public class DragonTests : GameTest
         Click(page.btnFeedGold);
         Assert.Equal(0, (int)ServerDragon(1)["feed_gold_daily_count"]);
         Assert.Equal("Not enough gold.", GameObject.Find("toaster").GetComponent<UILabel>().text);
+        server.state["player"]["gold"] = 5;
+        PlayerProxy.Instance.playerVO.gold = 500;
+        Click(page.btnFeedGold);
+        Assert.True(page.btnFeedGold.isEnabled);
+        Assert.Contains("Warning: NetProxy dragon_feed failed: not enough gold", logs);
         server.Stop();
         NetProxy.Instance.Close();
         Click(page.btnFeedFree);

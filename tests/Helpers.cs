@@ -78,7 +78,7 @@ public abstract class GameTest : SceneTest
     /// <summary>Logs in again, so the client takes what the test changed in the server's state.</summary>
     protected void Relogin()
     {
-        NetProxy.Instance.Login(GKPlatform.Instance.LineSvrArgs(), null, null);
+        NetProxy.Instance.Login(GKPlatform.Instance.platform.ILineSvrArgs(), null, null);
     }
 
     protected JsonObject ServerDragon(int type)

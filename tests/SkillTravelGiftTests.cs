@@ -122,7 +122,6 @@ public class SkillTravelGiftTests : GameTest
         Assert.Equal(1, gift.day);
         Assert.True(gift.HasGift);
         Assert.Equal(911000078, gift.iapID);
-        Assert.Equal("com.elvaza.rok.9.99", gift.iapGDS.product_id);
         JsonNode days = server.state["dragon_gifts"]["2"]["summon_rewards"];
         days[1]["reward_status"] = 2;
         days[2]["reward_status"] = 2;

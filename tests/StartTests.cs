@@ -15,7 +15,7 @@ public class StartTests : GameTest
     {
         Dictionary<string, object> before = new WANCMSPlatformCaller().ILineSvrArgs();
         Assert.Equal(new object[] { 0, null, null, 11 }, new[] { before["platform"], before["sign"], before["username"], before["os_type"] });
-        Dictionary<string, object> after = GKPlatform.Instance.LineSvrArgs();
+        Dictionary<string, object> after = GKPlatform.Instance.platform.ILineSvrArgs();
         Assert.Equal(new object[] { 10, "wancms_player", 11 }, new[] { after["platform"], after["username"], after["os_type"] });
         Assert.Matches("^[0-9a-f]{32}$", (string)after["sign"]);
         Assert.Equal("Aldric", PlayerProxy.Instance.Name);

@@ -2,8 +2,6 @@ namespace GKClient
 {
     public enum ALERT_LEVEL
     {
-        NOTICE,
-        WARNING,
-        ERROR
+        NOTICE
     }
 }

@@ -7,8 +7,6 @@ using UnityEngine;
 /// </summary>
 public class DragonAbilitySkillItem : ViewListItem
 {
-    public static string TypeName = "DragonAbilitySkillItem";
-
     public UITexture icon;
     public new UILabel name;
     public UILabel lblStar;
@@ -16,7 +14,7 @@ public class DragonAbilitySkillItem : ViewListItem
 
     public override string Type
     {
-        get { return TypeName; }
+        get { return "DragonAbilitySkillItem"; }
     }
 
     public void SetData(DragonSkillVO skill, bool showLock)

@@ -3,7 +3,6 @@
 /// </summary>
 public class DragonGDS
 {
-    public int ID;
     public int DRAGON_TYPE;
     public int DRAGON_LEVEL;
     public int DRAGON_STAGE;

@@ -8,7 +8,7 @@ using SELSAVIO.MVC;
 /// </summary>
 public class DragonStageUpgradeMediator : Mediator
 {
-    public new const string NAME = "DragonStageUpgradeMediator";
+    public const string NAME = "DragonStageUpgradeMediator";
 
     public DragonStageUpgradeMediator() : base(NAME, null)
     {

@@ -13,7 +13,7 @@ public class DragonUpgradeNotication : Notification
     {
     }
 
-    public DragonUpgradeNotication(GKClientVO vo, string name) : base(name, vo)
+    public DragonUpgradeNotication(GKClientVO vo, string name) : base(name)
     {
         dragon = vo as DragonVO;
         gift = vo as DragonGiftVO;

@@ -1,6 +1,6 @@
+using System;
 using System.Collections.Generic;
 using System.Reflection;
-using System.Text.Json;
 using JsonFx.Json;
 using UnityEngine;
 
@@ -31,38 +31,38 @@ public class GDSManager
 
     private GDSManager()
     {
-        using (JsonDocument config = Read("game_config"))
+        foreach (KeyValuePair<string, object> p in Read<Dictionary<string, object>>("game_config"))
         {
-            foreach (JsonProperty p in config.RootElement.EnumerateObject())
-            {
-                FieldInfo f = typeof(GameConfigGDS).GetField(p.Name);
-                f.SetValue(null, JsonReader.Deserialize(p.Value.GetRawText(), f.FieldType));
-            }
+            FieldInfo f = typeof(GameConfigGDS).GetField(p.Key);
+            f.SetValue(null, JsonReader.Deserialize(JsonWriter.Serialize(p.Value), f.FieldType));
         }
     }
 
-    private static JsonDocument Read(string name)
+    /// <summary>A table as the files hold it: the column names, then a row of values per entry.</summary>
+    private class Table
     {
-        return JsonDocument.Parse(Resources.Load<TextAsset>("gds/" + name).text);
+        public string[] columns;
+        public object[][] rows;
+    }
+
+    private static T Read<T>(string name)
+    {
+        return JsonReader.Deserialize<T>(Resources.Load<TextAsset>("gds/" + name).text);
     }
 
     private static List<T> Load<T>(string name) where T : new()
     {
         List<T> rows = new List<T>();
-        using (JsonDocument table = Read(name))
+        Table table = Read<Table>(name);
+        foreach (object[] row in table.rows)
         {
-            JsonElement[] columns = new List<JsonElement>(table.RootElement.GetProperty("columns").EnumerateArray()).ToArray();
-            foreach (JsonElement row in table.RootElement.GetProperty("rows").EnumerateArray())
+            T item = new T();
+            for (int i = 0; i < row.Length; i++)
             {
-                T item = new T();
-                int i = 0;
-                foreach (JsonElement cell in row.EnumerateArray())
-                {
-                    FieldInfo f = typeof(T).GetField(columns[i++].GetString());
-                    f.SetValue(item, JsonReader.Deserialize(cell.GetRawText(), f.FieldType));
-                }
-                rows.Add(item);
+                FieldInfo f = typeof(T).GetField(table.columns[i]);
+                f.SetValue(item, Convert.ChangeType(row[i], f.FieldType));
             }
+            rows.Add(item);
         }
         return rows;
     }

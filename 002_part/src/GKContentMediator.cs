@@ -6,7 +6,7 @@ using SELSAVIO.MVC;
 /// </summary>
 public abstract class GKContentMediator : Mediator
 {
-    public new const string NAME = "GKContentMediator";
+    public const string NAME = "GKContentMediator";
 
     protected GKContentMediator(string name, object viewComponent) : base(name, viewComponent)
     {

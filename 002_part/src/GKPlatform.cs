@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 /// <summary>
 /// The channel's platform: this build's is WANCMS. The game calls it here.
 /// </summary>
@@ -28,11 +26,6 @@ public class GKPlatform
         platform.ILoginPlatFormCallBack(userInfo);
     }
 
-    public Dictionary<string, object> LineSvrArgs()
-    {
-        return platform.ILineSvrArgs();
-    }
-
     public void PaymentCallBack(string result)
     {
         platform.IPaymentCallBack(result);
@@ -43,11 +36,6 @@ public class GKPlatform
         platform.IUploadUserData();
     }
 
-    public void InitIAPForLogic()
-    {
-        platform.IInitIAPForLogic();
-    }
-
     public bool isIAPInitialized()
     {
         return platform.IisIAPInitialized();
@@ -56,15 +44,5 @@ public class GKPlatform
     public void TrackPurchaseEvent(string contentID, string contentType, string revenue, string currency)
     {
         platform.ITrackPurchaseEvent(contentID, contentType, revenue, currency);
-    }
-
-    public void ReceivePaymentRefresh()
-    {
-        platform.IReceivePaymentRefresh();
-    }
-
-    public void NotifyPaymentSuccess()
-    {
-        platform.INotifyPaymentSuccess();
     }
 }

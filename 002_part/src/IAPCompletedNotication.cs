@@ -4,7 +4,7 @@ public class IAPCompletedNotication : Notification
 {
     public IapGDS iapGDS;
 
-    public IAPCompletedNotication(string name, IapGDS iapGDS) : base(name, iapGDS)
+    public IAPCompletedNotication(string name, IapGDS iapGDS) : base(name)
     {
         this.iapGDS = iapGDS;
     }

@@ -3,6 +3,5 @@ namespace SELSAVIO.MVC
     public interface INotification
     {
         string Name { get; }
-        object Body { get; }
     }
 }

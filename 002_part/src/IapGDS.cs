@@ -5,5 +5,4 @@ public class IapGDS
 {
     public int iap_id;
     public string iap_name;
-    public string product_id;
 }

@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 public class LoginMediator : Mediator
 {
-    public new const string NAME = "LoginMediator";
+    public const string NAME = "LoginMediator";
 
     public LoginMediator() : base(NAME, null)
     {
@@ -22,7 +22,7 @@ public class LoginMediator : Mediator
     private void OnSDKLogin(INotification note)
     {
         if (!((SDKNotification)note).success) return;
-        NetProxy.Instance.Login(GKPlatform.Instance.LineSvrArgs(),
+        NetProxy.Instance.Login(GKPlatform.Instance.platform.ILineSvrArgs(),
             answer => Debug.Log("Logged in: " + PlayerProxy.Instance.Name + " of kingdom " + GKGameVO.kid),
             () => Debug.LogError("Login to the game server failed"));
     }

@@ -8,8 +8,6 @@ namespace SELSAVIO.MVC
     /// </summary>
     public abstract class Mediator
     {
-        public const string NAME = "Mediator";
-
         protected Mediator(string name, object viewComponent)
         {
             MediatorName = name;

@@ -64,7 +64,7 @@ public class NetProxy : Proxy
         {
             foreach (Dictionary<string, object> order in answer.orders)
             {
-                GKPlatform.Instance.NotifyPaymentSuccess();
+                GKPlatform.Instance.platform.INotifyPaymentSuccess();
             }
         });
     }

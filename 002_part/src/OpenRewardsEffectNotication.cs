@@ -12,7 +12,7 @@ public class OpenRewardsEffectNotication : Notification
     public ApiReceiveRewardsVO rewards;
     public List<GKClient.ItemVO> changes;
 
-    public OpenRewardsEffectNotication(Vector3 position, ApiReceiveRewardsVO rewards, List<GKClient.ItemVO> changes) : base("open_rewards_effect", rewards)
+    public OpenRewardsEffectNotication(Vector3 position, ApiReceiveRewardsVO rewards, List<GKClient.ItemVO> changes) : base("open_rewards_effect")
     {
         this.position = position;
         this.rewards = rewards;

@@ -30,7 +30,7 @@ public class PaymentProxy : Proxy
         iapList = List(iaps["main"]);
         iapDailyList = List(iaps["daily"]);
         iapRandomList = List(iaps["random"]);
-        GKPlatform.Instance.InitIAPForLogic();
+        GKPlatform.Instance.platform.IInitIAPForLogic();
     }
 
     private static List<IapVO> List(int[] ids)
@@ -52,6 +52,6 @@ public class PaymentProxy : Proxy
     public void hideScreenIndicator()
     {
         NetIndicatorManager.Instance.HIdeCustomIndicator(SCREEN_INDICATOR, null);
-        GKPlatform.Instance.ReceivePaymentRefresh();
+        GKPlatform.Instance.platform.IReceivePaymentRefresh();
     }
 }

@@ -9,7 +9,7 @@ public class SDKNotification : Notification
 
     public bool success;
 
-    public SDKNotification(bool success) : base(SDK_LOGIN, success)
+    public SDKNotification(bool success) : base(SDK_LOGIN)
     {
         this.success = success;
     }

@@ -25,7 +25,6 @@ namespace GKServer
         public ApiReceiveRewardsVO rewards;
         /// <summary>The paid orders, as {"iap_id", "product_id"}.</summary>
         public Dictionary<string, object>[] orders;
-        public int error_no;
         public string error_msg;
     }
 }

@@ -5,7 +5,6 @@ namespace GKClient
     /// </summary>
     public class ServerVO
     {
-        public int kid;
         public string kingdomName;
     }
 }

@@ -2,7 +2,7 @@ using SELSAVIO.MVC;
 
 public class UpdateMapNotication : Notification
 {
-    public UpdateMapNotication(string name, object body) : base(name, body)
+    public UpdateMapNotication(string name, object body) : base(name)
     {
     }
 }

@@ -7,7 +7,7 @@ using SELSAVIO.MVC;
 /// </summary>
 public class WorldMapMediator : Mediator
 {
-    public new const string NAME = "WorldMapMediator";
+    public const string NAME = "WorldMapMediator";
 
     public WorldMapMediator(WorldMap map) : base(NAME, map)
     {

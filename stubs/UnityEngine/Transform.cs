@@ -49,11 +49,6 @@ namespace UnityEngine
             get { return m_parent == null ? this : m_parent.root; }
         }
 
-        public int childCount
-        {
-            get { return children.Count; }
-        }
-
         public IEnumerator GetEnumerator()
         {
             return children.ToArray().GetEnumerator();
