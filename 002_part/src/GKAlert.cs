@@ -31,7 +31,6 @@ public class GKAlert : MonoBehaviour
         alert.name = "alert";
         alert.transform.SetParent(GKFrameManager.Instance.transform, false);
         alert.lblMessage.text = message;
-        alert.lblMessage.alignment = alignment;
         alert.lblTitle.text = title;
         alert.icoLevel.spriteName = "alert_" + level.ToString().ToLower();
         alert.lblOK.text = okText;

@@ -157,7 +157,10 @@ public abstract class UITweener : MonoBehaviour
         OnUpdate(mFactor);
     }
 
-    protected abstract void OnUpdate(float factor);
+    /// <summary>Sets the tweened value; a tween whose value nothing reads sets none.</summary>
+    protected virtual void OnUpdate(float factor)
+    {
+    }
 }
 
 public class TweenPosition : UITweener
@@ -182,26 +185,12 @@ public class TweenScale : UITweener
     }
 }
 
+/// <summary>Plays, finishes and resets; the alpha it would set is read by nothing.</summary>
 public class TweenAlpha : UITweener
 {
-    public float from = 1f;
-    public float to = 1f;
-
-    protected override void OnUpdate(float factor)
-    {
-        UIWidget widget = GetComponent<UIWidget>();
-        if (widget != null) widget.alpha = Mathf.Lerp(from, to, factor);
-    }
 }
 
+/// <summary>Plays, finishes and resets; the colour it would set is read by nothing.</summary>
 public class TweenColor : UITweener
 {
-    public Color from = Color.white;
-    public Color to = Color.white;
-
-    protected override void OnUpdate(float factor)
-    {
-        UIWidget widget = GetComponent<UIWidget>();
-        if (widget != null) widget.color = Color.Lerp(from, to, factor);
-    }
 }

@@ -22,13 +22,6 @@ public class UIRoot : MonoBehaviour
 public class UIWidget : MonoBehaviour
 {
     public int width = 100;
-    public Color color = Color.white;
-
-    public float alpha
-    {
-        get { return color.a; }
-        set { color.a = value; }
-    }
 
     /// <summary>Puts the widget on whole pixels at its natural scale, keeping a mirrored side mirrored.</summary>
     public virtual void MakePixelPerfect()
@@ -49,7 +42,6 @@ public class UILabel : UIWidget
         get { return m_text; }
         set { m_text = value ?? string.Empty; }
     }
-    public NGUIText.Alignment alignment = NGUIText.Alignment.Automatic;
     /// <summary>Whether the label turns its own text right to left in the Arabic build.</summary>
     public bool rtlConvert = true;
 }
@@ -144,10 +136,6 @@ public static class NGUIText
 {
     public enum Alignment
     {
-        Automatic,
-        Left,
-        Center,
-        Right,
-        Justified
+        Center
     }
 }

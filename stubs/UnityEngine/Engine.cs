@@ -188,7 +188,6 @@ namespace UnityEngine
             if (m == null) return null;
             object result = null;
             Guard(() => result = m.Invoke(target, m.GetParameters().Length == 0 ? null : new[] { arg }));
-            if (result is IEnumerator routine && target is MonoBehaviour mb) mb.StartCoroutine(routine);
             return result;
         }
 
@@ -297,8 +296,7 @@ namespace UnityEngine
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            Coroutine co = new Coroutine { owner = owner };
-            co.stack.Push(routine);
+            Coroutine co = new Coroutine { owner = owner, routine = routine };
             Resume(co);
             if (!co.done) coroutines.Add(co);
             return co;
@@ -306,27 +304,16 @@ namespace UnityEngine
 
         private static void Resume(Coroutine co)
         {
-            while (co.stack.Count > 0)
+            bool more = false;
+            Guard(() => more = co.routine.MoveNext());
+            if (!more)
             {
-                IEnumerator top = co.stack.Peek();
-                bool more = false;
-                Guard(() => more = top.MoveNext());
-                if (!more)
-                {
-                    co.stack.Pop();
-                    continue;
-                }
-                if (top.Current is IEnumerator nested)
-                {
-                    co.stack.Push(nested);
-                    continue;
-                }
-                WaitForSeconds wait = top.Current as WaitForSeconds;
-                // A plain yield waits for the next frame.
-                co.resumeAt = Time.time + (wait != null ? wait.seconds : 1e-6f);
+                co.done = true;
                 return;
             }
-            co.done = true;
+            WaitForSeconds wait = co.routine.Current as WaitForSeconds;
+            // A plain yield waits for the next frame.
+            co.resumeAt = Time.time + (wait != null ? wait.seconds : 1e-6f);
         }
     }
 }

@@ -9,7 +9,6 @@ namespace UnityEngine
     public enum LogType
     {
         Error,
-        Assert,
         Warning,
         Log,
         Exception
@@ -72,11 +71,6 @@ namespace UnityEngine
             return Load(path, typeof(T)) as T;
         }
 
-        public static Object Load(string path)
-        {
-            return Load(path, typeof(Object));
-        }
-
         public static Object Load(string path, Type type)
         {
             string file = Path.Combine(root, path);
@@ -121,24 +115,19 @@ namespace UnityEngine
     public enum TextureWrapMode
     {
         Repeat,
-        Clamp,
-        Mirror,
-        MirrorOnce
+        Clamp
     }
 
     public class Texture : Object
     {
         public TextureWrapMode wrapMode = TextureWrapMode.Clamp;
-        public int width;
-        public int height;
     }
 
     public class Texture2D : Texture
     {
+        /// <summary>A blank texture: no pixels are kept.</summary>
         public Texture2D(int width, int height)
         {
-            this.width = width;
-            this.height = height;
         }
     }
 

@@ -31,11 +31,6 @@ namespace UnityEngine
             return !(a == b);
         }
 
-        public static implicit operator bool(Object o)
-        {
-            return o != null;
-        }
-
         public override bool Equals(object other)
         {
             return other is Object o ? this == o : other == null && destroyed;
@@ -54,11 +49,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object
         {
             return (T)Prefabs.Clone(original);
-        }
-
-        public static Object Instantiate(Object original)
-        {
-            return Prefabs.Clone(original);
         }
 
         /// <summary>Destroys at once, where Unity waits for the end of the frame.</summary>
@@ -139,10 +129,7 @@ namespace UnityEngine
         {
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (Type needed in new[] { req.m_Type0, req.m_Type1 })
-                {
-                    if (needed != null && GetComponent(needed) == null) AddComponent(needed);
-                }
+                if (GetComponent(req.m_Type0) == null) AddComponent(req.m_Type0);
             }
             Component c = (Component)Activator.CreateInstance(type, true);
             c.gameObject = this;
@@ -337,11 +324,6 @@ namespace UnityEngine
             return Engine.invokes.Exists(i => i.target == this && i.method == methodName);
         }
 
-        public bool IsInvoking()
-        {
-            return Engine.invokes.Exists(i => i.target == this);
-        }
-
         public void CancelInvoke()
         {
             Engine.invokes.RemoveAll(i => i.target == this);
@@ -361,7 +343,7 @@ namespace UnityEngine
     public sealed class Coroutine
     {
         internal MonoBehaviour owner;
-        internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        internal IEnumerator routine;
         internal float resumeAt;
         internal bool done;
     }
@@ -380,17 +362,10 @@ namespace UnityEngine
     public sealed class RequireComponent : Attribute
     {
         public Type m_Type0;
-        public Type m_Type1;
 
         public RequireComponent(Type requiredComponent)
         {
             m_Type0 = requiredComponent;
-        }
-
-        public RequireComponent(Type requiredComponent, Type requiredComponent2)
-        {
-            m_Type0 = requiredComponent;
-            m_Type1 = requiredComponent2;
         }
     }
 

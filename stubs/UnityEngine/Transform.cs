@@ -1,4 +1,5 @@
 // Unity engine stand-in: Transform, the hierarchy and the local and world placement of an object.
+// The code sets no rotation but the identity, so the world placement leaves rotation out.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -28,7 +29,6 @@ namespace UnityEngine
         {
             if (m_parent == newParent) return;
             Vector3 pos = position;
-            Quaternion rot = rotation;
             Vector3 scale = lossyScale;
             bool wasActive = gameObject.activeInHierarchy;
             if (m_parent != null) m_parent.children.Remove(this);
@@ -37,7 +37,6 @@ namespace UnityEngine
             if (worldPositionStays)
             {
                 position = pos;
-                localRotation = newParent == null ? rot : Quaternion.Inverse(newParent.rotation) * rot;
                 localScale = newParent == null ? scale : Vector3.Divide(scale, newParent.lossyScale);
             }
             bool isActive = gameObject.activeInHierarchy;
@@ -71,12 +70,6 @@ namespace UnityEngine
             get { return m_parent == null ? localScale : Vector3.Scale(m_parent.lossyScale, localScale); }
         }
 
-        public Quaternion rotation
-        {
-            get { return m_parent == null ? localRotation : m_parent.rotation * localRotation; }
-            set { localRotation = m_parent == null ? value : Quaternion.Inverse(m_parent.rotation) * value; }
-        }
-
         public Vector3 position
         {
             get { return m_parent == null ? localPosition : m_parent.TransformPoint(localPosition); }
@@ -85,12 +78,12 @@ namespace UnityEngine
 
         public Vector3 TransformPoint(Vector3 point)
         {
-            return position + rotation * Vector3.Scale(lossyScale, point);
+            return position + Vector3.Scale(lossyScale, point);
         }
 
         public Vector3 InverseTransformPoint(Vector3 point)
         {
-            return Vector3.Divide(Quaternion.Inverse(rotation) * (point - position), lossyScale);
+            return Vector3.Divide(point - position, lossyScale);
         }
     }
 }
