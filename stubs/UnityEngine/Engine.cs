@@ -182,13 +182,10 @@ namespace UnityEngine
         /// Calls a message by name: the most derived type's method of that name wins, public or not.
         /// An exception is logged, and the engine goes on, as Unity does.
         /// </summary>
-        public static object Call(Component target, string method, object arg = null)
+        public static void Call(Component target, string method, object arg = null)
         {
             MethodInfo m = Lookup(target.GetType(), method);
-            if (m == null) return null;
-            object result = null;
-            Guard(() => result = m.Invoke(target, m.GetParameters().Length == 0 ? null : new[] { arg }));
-            return result;
+            if (m != null) Guard(() => m.Invoke(target, m.GetParameters().Length == 0 ? null : new[] { arg }));
         }
 
         internal static MethodInfo Lookup(Type type, string name)
