@@ -199,10 +199,15 @@ public class GameServer
         dragon["travel_reward"] = Rules["travel_rewards"].DeepClone();
     }
 
-    /// <summary>The rules' [level, stage, exp, evolution seconds] row of the dragon's type.</summary>
+    /// <summary>The rules' [level, stage, exp, evolution seconds] rows of the dragon's type.</summary>
+    private JsonArray Levels(JsonObject dragon)
+    {
+        return Rules["levels"][dragon["dragon_type"].ToString()].AsArray();
+    }
+
     private JsonArray Level(JsonObject dragon, int level)
     {
-        foreach (JsonNode row in Rules["levels"][dragon["dragon_type"].ToString()].AsArray())
+        foreach (JsonNode row in Levels(dragon))
         {
             if ((int)row[0] == level) return row.AsArray();
         }
@@ -213,7 +218,7 @@ public class GameServer
     private int TopLevel(JsonObject dragon)
     {
         int top = 0;
-        foreach (JsonNode row in Rules["levels"][dragon["dragon_type"].ToString()].AsArray())
+        foreach (JsonNode row in Levels(dragon))
         {
             if ((int)row[1] == (int)dragon["stage"]) top = (int)row[0];
         }
