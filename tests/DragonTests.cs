@@ -45,6 +45,9 @@ public class DragonTests : GameTest
         dragon.Seed(info);
         Assert.Equal(1, dragon.dragonGDSList[0].DRAGON_TYPE);
         Assert.Equal("Ember Wyrm", dragon.name);
+        info.skill = null;
+        dragon.Seed(info);
+        Assert.Equal(new[] { 0, 0 }, new[] { dragon.SkillList[0].Star, new DragonSkill(dragon, dragon.SkillList[0].gds).Star });
     }
 
     static UIButton watched;

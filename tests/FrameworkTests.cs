@@ -89,7 +89,7 @@ public class FrameworkTests : GameTest
     }
 
     [Fact]
-    public void AvatarRowFindsItsIconShowsThePlayersAvatarAndSendsItsClicksUp()
+    public void AvatarRowFindsItsIconShowsItsAvatarAndSendsItsIdUp()
     {
         Holder holder = new GameObject("holder").AddComponent<Holder>();
         PlayerAvatarItem row = new GameObject("row").AddComponent<PlayerAvatarItem>();
@@ -98,11 +98,11 @@ public class FrameworkTests : GameTest
         ico.transform.SetParent(row.transform);
         row.initUI();
         Assert.Same(ico, row._ico);
-        row.initData(null);
-        Assert.Equal(3, row.avatar);
+        row.initData(new GKClient.PlayerAvatarVO { id = 7, avatar = 5 });
+        Assert.Equal(5, row.avatar);
         row.onItemUse();
         row.onItemGetUse();
-        Assert.Equal(new[] { "use 0", "get 0" }, holder.heard);
+        Assert.Equal(new[] { "use 7", "get 7" }, holder.heard);
 
         new GameObject("bare").AddComponent<PlayerAvatarItem>().initUI();
         Assert.Contains("Error: -----Can't find child 'ico' in ResQuickGetItem!", logs);

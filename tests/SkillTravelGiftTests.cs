@@ -78,9 +78,11 @@ public class SkillTravelGiftTests : GameTest
         Click(view.btnSet);
         Click(GameObject.Find("alert").GetComponent<GKAlert>().btnCancel);
         Assert.True(Dragon(0).IsTravaling);
+        server.state["rules"]["travel_rewards"] = JsonNode.Parse("[[1,41401,5],[1,41301,2],[1,41501,1],[1,41502,1],[1,41601,1],[1,41602,1]]");
         Click(view.btnSet);
         Click(GameObject.Find("alert").GetComponent<GKAlert>().btnOK);
         Assert.Equal("The dragon is back with:", view.lblDesc.text);
+        Assert.Equal(new[] { 500f, 0f, 500f }, new[] { view.listView.dragPanel.panel.baseClipRegion.z, view.listView.transform.localPosition.x, view.listView.GetComponent<BoxCollider>().size.x });
         Assert.True(((AttackMonsterItem)view.listView.ItemList[1]).rewardFlag.activeSelf);
         Click(view.btnSet);
         Assert.Single(effects);

@@ -22,7 +22,7 @@ public class DragonGiftVO : GKClientVO {
         {
             _items = new List<DragonRewardItem>();
         }
-        
+        _day = 0;
         for (int i = 0; i < info.summon_rewards.Count; i++)
         {
             SummonRewardApi summonApi = info.summon_rewards[i];

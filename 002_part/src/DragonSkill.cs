@@ -133,7 +133,7 @@ public class DragonSkill
 			int[][] skillList = dragon.skill;
 			var star = 0;
 			// Each skill entry is {skill id, star}; a skill not found leaves the star at 0.
-			foreach (var i in skillList)
+			foreach (var i in skillList ?? new int[0][])
 			{
 				if (i[0] == gds.DRAGON_SKILL_ID)
 				{

@@ -36,6 +36,7 @@ public class DragonStageSuccessMediator : GKContentMediator
 	public override void OnRemove()
 	{
 		this.DragonStageSuccess.confirmUpgradeHandler -= confirmUpgradeHandler;
+		this.DragonStageSuccess.window.OnCustomCloseHandler -= CloseHandler;
 		base.OnRemove();
 	}
 
@@ -43,8 +44,8 @@ public class DragonStageSuccessMediator : GKContentMediator
 	{
 		this.dragon = data as DragonVO;
 		var d = new Dictionary<string, object>();
-		// Fills the "dragontype" placeholder of the title text with the dragon's name.
-		d["dragontype"] = dragon.name;
+		// Fills the "dragontype" placeholder of the title text with the dragon's type name.
+		d["dragontype"] = dragon.DragonTypeName;
 		this.SetTitle(I18n.T("dialogs.dragonstage.title", d));
 		this.DragonStageSuccess.SetData(dragon);
 		// A custom close also confirms the upgrade, so dismissing the window has the same effect

@@ -133,37 +133,34 @@ public class DragonTravalConfirm : GKContent
 
 			var count = items.Count;
 			//调整列表
-			if(count <= 5)
+			//容器的宽
+			Vector4 rect = listView.dragPanel.panel.baseClipRegion;
+			float w = count * listView.cellWidth;
+			if(count > 5 || w >= clipRegion.z)
 			{
-				//容器的宽
-				Vector4 rect = listView.dragPanel.panel.baseClipRegion;
-				float w = count * listView.cellWidth;
-				if(w >= clipRegion.z)
-				{
-					
-					listView.transform.localPosition = clipPosition;
-					listView.dragPanel.panel.baseClipRegion = clipRegion;
-					BoxCollider collider = listView.GetComponent<BoxCollider>();
+				
+				listView.transform.localPosition = clipPosition;
+				listView.dragPanel.panel.baseClipRegion = clipRegion;
+				BoxCollider collider = listView.GetComponent<BoxCollider>();
 
-					// The collider is resized with the clip region so touches match the visible
-					// area.
-					collider.center = new Vector3(clipRegion.z * 0.5f, clipRegion.y, 0);
-					collider.size = new Vector3(clipRegion.z, clipRegion.w, 1);
-				}
-				else
-				{
-					float half = w * 0.5f;
-					Vector3 pos = listView.transform.localPosition;
-					// Centres the narrower strip, e.g. a 500 wide region with 3 cells of 100 moves
-					// right by 100.
-					pos.x += (rect.z - w) * 0.5f;
-					listView.transform.localPosition = pos;
-					listView.dragPanel.panel.baseClipRegion = new Vector4(half, rect.y, w, rect.w);
-					BoxCollider collider = listView.GetComponent<BoxCollider>();
-					
-					collider.center = new Vector3(half, rect.y, 0);
-					collider.size = new Vector3(w, rect.w, 1);
-				}
+				// The collider is resized with the clip region so touches match the visible
+				// area.
+				collider.center = new Vector3(clipRegion.z * 0.5f, clipRegion.y, 0);
+				collider.size = new Vector3(clipRegion.z, clipRegion.w, 1);
+			}
+			else
+			{
+				float half = w * 0.5f;
+				Vector3 pos = listView.transform.localPosition;
+				// Centres the narrower strip, e.g. a 500 wide region with 3 cells of 100 moves
+				// right by 100.
+				pos.x += (rect.z - w) * 0.5f;
+				listView.transform.localPosition = pos;
+				listView.dragPanel.panel.baseClipRegion = new Vector4(half, rect.y, w, rect.w);
+				BoxCollider collider = listView.GetComponent<BoxCollider>();
+				
+				collider.center = new Vector3(half, rect.y, 0);
+				collider.size = new Vector3(w, rect.w, 1);
 			}
 
 			listView.ReloadData();

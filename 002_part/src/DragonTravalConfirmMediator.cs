@@ -87,7 +87,10 @@ public class DragonTravalConfirmMediator : GKContentMediator
 				GKAlert.ALERT_TYPE.OK_CANCEL, 
 				I18n.T("common.ok"),
 				delegate {
-                    Utils.disabledButton(this.DragonTravalConfirm.btnSet);
+                    if(this.DragonTravalConfirm != null)
+                    {
+                        Utils.disabledButton(this.DragonTravalConfirm.btnSet);
+                    }
                     DragonProxy.Instance.FinishTraval(dragon, ()=>{
                         if(this.DragonTravalConfirm != null)
                         {

@@ -138,13 +138,12 @@ public class DragonUpgradePage : MonoBehaviour
         var skillVo = this.dragon.GetLockSkillVO();
         if (skillVo != null)
         {
+            skillItem.gameObject.SetActive(true);
             skillItem.SetData(skillVo, true);
             skillItem.name.text = I18N.T("common.unlock_at", new Dictionary<string, object> { { "level", skillVo.LockLevel } });
         }
         else
         {
-            // This hides the item but never shows it again. A later SetData that finds a locked
-            // skill leaves it hidden unless it was reactivated elsewhere.
             skillItem.gameObject.SetActive(false);
         }
 

@@ -110,7 +110,7 @@ public class DragonUpgradeSkill: GKContent
             {
                 Utils.disabledButton(btnUpgrade);
             }
-            else
+            else if (!isEffectPlaying)
             {
                 Utils.enabledButton(btnUpgrade);
             }
@@ -147,6 +147,7 @@ public class DragonUpgradeSkill: GKContent
         }
 
 
+        isEffectPlaying = false;
         if (isEffectInit)
         {
             // The star count went up since the last refresh. The button stays disabled until

@@ -927,7 +927,7 @@ public class DragonSkillVO
             int star = 0;
             // Stars are zero-based as stored by the server. A skill the dragon does not have reads
             // as 0.
-            foreach (int[] skill in array)
+            foreach (int[] skill in array ?? new int[0][])
             {
                 if (skill[0] == gds.DRAGON_SKILL_ID)
                 {

@@ -59,9 +59,9 @@ public class PlayerAvatarItem : ViewListItem
 	/// <param name="playerAvatar">Vo.</param>
 	public void initData(GKClient.PlayerAvatarVO playerAvatar)
 	{
-		// Uses the player's current avatar; the playerAvatar argument is ignored.
-		avatar = PlayerProxy.Instance.Avatar;
-		PlayerProxy.Instance.loadHeroAvatar(PlayerProxy.Instance.Avatar, this, null, _ico, null, "hero_avatar", true);
+		id = playerAvatar.id;
+		avatar = playerAvatar.avatar;
+		PlayerProxy.Instance.loadHeroAvatar(avatar, this, null, _ico, null, "hero_avatar", true);
 	}
 
 	public void onItemUse()
