@@ -17,8 +17,8 @@ public class DragonGDS
     public int STAGE_UNLOCK_TALENT;
     public int LEVEL_UNLOCK_SKILL;
 
-    public void ParseStageNeedDragonStone(out int[][] array)
+    public void ParseStageNeedDragonStone(out int[][] stones)
     {
-        array = JsonUtil.ToObject<int[][]>(Utils.ParseCSVArray(STAGE_NEED_DRAGON_STONE));
+        stones = JsonUtil.ToObject<int[][]>(Utils.ParseCSVArray(STAGE_NEED_DRAGON_STONE));
     }
 }

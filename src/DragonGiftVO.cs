@@ -66,17 +66,17 @@ public class DragonGiftVO : GKClientVO {
     public bool HasGift
     {
         get {
-            bool flag = false;
+            bool hasGift = false;
             foreach (DragonRewardItem item in _items)
             {
                 // A gift counts as pending when a day is claimable now or still waiting.
                 if (item.status == DragonRewardItemStatus.AVAILABLE || item.status == DragonRewardItemStatus.WAIT)
                 {
-                    flag = true;
+                    hasGift = true;
                     break;
                 }
             }
-            return flag;
+            return hasGift;
         }
     }
 

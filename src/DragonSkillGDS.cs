@@ -12,13 +12,13 @@ public class DragonSkillGDS
     /// <summary>{item id, count}: the stones that reaching this star takes.</summary>
     public string NEED_SKILL_STONE;
 
-    public void ParseSkillEffect(out int[][] array)
+    public void ParseSkillEffect(out int[][] effects)
     {
-        array = JsonUtil.ToObject<int[][]>(Utils.ParseCSVArray(SKILL_EFFECT));
+        effects = JsonUtil.ToObject<int[][]>(Utils.ParseCSVArray(SKILL_EFFECT));
     }
 
-    public void ParseNeedSkillStone(out int[][] array)
+    public void ParseNeedSkillStone(out int[][] stones)
     {
-        array = JsonUtil.ToObject<int[][]>(Utils.ParseCSVArray(NEED_SKILL_STONE));
+        stones = JsonUtil.ToObject<int[][]>(Utils.ParseCSVArray(NEED_SKILL_STONE));
     }
 }

@@ -100,16 +100,16 @@ public class DragonVO : GKClientVO
             // star is stored zero-based, so a stored 0 is applied as 1.
             if (IsGarrison)
             {
-                foreach (int[] skills in skill)
+                foreach (int[] s in skill)
                 {
-                    PropertyProxy.Instance.addUpdateEffect(skills[0], skills[1] + 1, PropertySourceConstants.DRAGON_SKILL);
+                    PropertyProxy.Instance.addUpdateEffect(s[0], s[1] + 1, PropertySourceConstants.DRAGON_SKILL);
                 }
             }
             else if (lastIsGarrison)
             {
-                foreach (int[] skills in skill)
+                foreach (int[] s in skill)
                 {
-                    PropertyProxy.Instance.removeEffect(skills[0], skills[1] + 1, PropertySourceConstants.DRAGON_SKILL);
+                    PropertyProxy.Instance.removeEffect(s[0], s[1] + 1, PropertySourceConstants.DRAGON_SKILL);
                 }
             }
         }
@@ -481,14 +481,14 @@ public class DragonVO : GKClientVO
             DragonGDS gds = dragonGDSList.Find(d => d.DRAGON_LEVEL == limitLevel && d.STAGE_NEED_DRAGON_STONE.Length > 1);
             if (gds != null)
             {
-                int[][] array;
-                gds.ParseStageNeedDragonStone(out array);
+                int[][] stones;
+                gds.ParseStageNeedDragonStone(out stones);
                 // Reuses one ItemVO instance, so callers holding the returned object see it change
                 // on the next read.
                 if (itemVO == null)
-                    itemVO = new GKClient.ItemVO(array[0][0], array[0][1]);
+                    itemVO = new GKClient.ItemVO(stones[0][0], stones[0][1]);
                 else
-                    itemVO.Seed(array[0][0], array[0][1]);
+                    itemVO.Seed(stones[0][0], stones[0][1]);
                 return itemVO;
             }
             return null;
@@ -525,10 +525,10 @@ public class DragonVO : GKClientVO
         get {
             if (_hasMaxStage == -1)
             {
-                int maxStage = dragonGDSList.Count;
+                int rowCount = dragonGDSList.Count;
                 // The stage counts as max when it is one past the last row's stage. This assumes
                 // the list is ordered by level and is not empty.
-                _hasMaxStage = (stage == dragonGDSList[maxStage - 1].DRAGON_STAGE + 1 ? 1 : 0);
+                _hasMaxStage = (stage == dragonGDSList[rowCount - 1].DRAGON_STAGE + 1 ? 1 : 0);
             }
             return _hasMaxStage == 1;
         }
@@ -862,19 +862,19 @@ public class DragonSkillVO
     public string effectName
     {
         get {
-            int[][] array;
-            this.gds.ParseSkillEffect(out array);
-            return Utils.getPropertyName(array[0][0]);
+            int[][] effects;
+            this.gds.ParseSkillEffect(out effects);
+            return Utils.getPropertyName(effects[0][0]);
         }
     }
 
     public float effectValue(int star)
     {
         DragonSkillGDS gds = skillGDSList.Find(s => s.DRAGON_SKILL_ID == this.gds.DRAGON_SKILL_ID && s.DRAGON_SKILL_STAR == star);
-        int[][] array;
-        gds.ParseSkillEffect(out array);
+        int[][] effects;
+        gds.ParseSkillEffect(out effects);
         // The effect value is the second element of the first effect entry for that star.
-        return array[0][1];
+        return effects[0][1];
     }
 
     public Dictionary<int, float> buffDic
@@ -896,9 +896,9 @@ public class DragonSkillVO
             // Reads the cost of the next star, so this throws at max star where no such row
             // exists.
             DragonSkillGDS gds = skillGDSList.Find(s => s.DRAGON_SKILL_ID == this.gds.DRAGON_SKILL_ID && s.DRAGON_SKILL_STAR == Star + 1);
-            int[][] needSTones;
-            gds.ParseNeedSkillStone(out needSTones);
-            return needSTones[0][1];
+            int[][] needStones;
+            gds.ParseNeedSkillStone(out needStones);
+            return needStones[0][1];
         }
     }
 
@@ -912,9 +912,9 @@ public class DragonSkillVO
                 // Takes the stone id from the first row of the skill, which assumes every star
                 // uses the same stone.
                 DragonSkillGDS gds = skillGDSList.Find(s => s.DRAGON_SKILL_ID == this.gds.DRAGON_SKILL_ID);
-                int[][] needSTones;
-                gds.ParseNeedSkillStone(out needSTones);
-                _needItemID = needSTones[0][0];
+                int[][] needStones;
+                gds.ParseNeedSkillStone(out needStones);
+                _needItemID = needStones[0][0];
             }
             return _needItemID;
         }
@@ -923,11 +923,11 @@ public class DragonSkillVO
     public int Star
     {
         get {
-            int[][] array = dragon.skill;
+            int[][] skills = dragon.skill;
             int star = 0;
             // Stars are zero-based as stored by the server. A skill the dragon does not have reads
             // as 0.
-            foreach (int[] skill in array ?? new int[0][])
+            foreach (int[] skill in skills ?? new int[0][])
             {
                 if (skill[0] == gds.DRAGON_SKILL_ID)
                 {
