@@ -86,8 +86,7 @@ public class DragonSkill
 		// preview other star levels.
 		var originString = GDSManager.Instance.dragonSkillGDS.Find(s => (s.DRAGON_SKILL_ID == gds.DRAGON_SKILL_ID) && (s.DRAGON_SKILL_STAR == star)).SKILL_EFFECT;
 		var nums = originString.Replace("{", string.Empty).Replace("}", string.Empty).Replace("[", string.Empty).Replace("]", string.Empty).Split(',');
-		var value = Convert.ToSingle(nums[1]);
-		return value;
+		return Convert.ToSingle(nums[1]);
 	}
 
 	/// <summary>

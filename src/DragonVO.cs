@@ -351,7 +351,7 @@ public class DragonVO : GKClientVO
             int intimacy = loveValue;
             // Affection as a percentage of the maximum, for example 45 of 60 gives 75. A maximum
             // of 0 gives infinity or NaN in float, not an exception.
-            return ((intimacy * 100f)/ (float)maxLoveValue) >= GameConfigGDS.dragon_could_campaign_need_close_percent;
+            return ((intimacy * 100f)/ maxLoveValue) >= GameConfigGDS.dragon_could_campaign_need_close_percent;
         }
     }
 
