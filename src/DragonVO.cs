@@ -302,7 +302,7 @@ public class DragonVO : GKClientVO
         get { return status == DragonStatus.IDLE; }
     }
 
-    public bool IsPrePare
+    public bool IsPrepare
     {
         get { return status == DragonStatus.PREPARE; }
     }

@@ -136,7 +136,7 @@ public class SkillTravelGiftTests : GameTest
         Dragon(0).changePrepare();
         Assert.Empty(notes);
         Dragon(2).changePrepare();
-        Assert.True(Dragon(2).IsPrePare);
+        Assert.True(Dragon(2).IsPrepare);
         Assert.Same(gift, ((DragonUpgradeNotication)Assert.Single(notes)).gift);
     }
 
