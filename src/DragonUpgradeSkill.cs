@@ -96,9 +96,8 @@ public class DragonUpgradeSkill: GKContent
 
         if (!skill.HasMaxStar)
         {
-            int hold = skill.NeedSkillStoneCount;
+            int need = skill.NeedSkillStoneCount;
             int hasItem = ItemProxy.Instance.getPlayerItemCount(itemId);
-            int need = hold;
             bool equal = hasItem >= need;
 
             // The held count is dark when there are enough stones and red when there are not. The
@@ -224,9 +223,8 @@ public class DragonUpgradeSkill: GKContent
         if (!skill.HasMaxStar)
         {
             int itemId = skill.NeedSkillStoneID;
-            int hold = skill.NeedSkillStoneCount;
+            int need = skill.NeedSkillStoneCount;
             int hasItem = ItemProxy.Instance.getPlayerItemCount(itemId);
-            int need = hold;
             bool equal = hasItem >= need;
             if (!equal)
             {
