@@ -98,14 +98,14 @@ public class DragonUpgradeSkill: GKContent
         {
             int need = skill.NeedSkillStoneCount;
             int hasItem = ItemProxy.Instance.getPlayerItemCount(itemId);
-            bool equal = hasItem >= need;
+            bool enough = hasItem >= need;
 
             // The held count is dark when there are enough stones and red when there are not. The
             // tags are NGUI colour markup.
-            lblCount.text = (equal ? "[242217]" : "[9D1E0C]") + hasItem + "[-][242217]/" + ExtraMethods.FormatWithComma(need);
+            lblCount.text = (enough ? "[242217]" : "[9D1E0C]") + hasItem + "[-][242217]/" + ExtraMethods.FormatWithComma(need);
             lblUpgrade.text = I18N.T("common.dragonstar");
 
-            if (!equal)
+            if (!enough)
             {
                 Utils.disabledButton(btnUpgrade);
             }
@@ -225,8 +225,8 @@ public class DragonUpgradeSkill: GKContent
             int itemId = skill.NeedSkillStoneID;
             int need = skill.NeedSkillStoneCount;
             int hasItem = ItemProxy.Instance.getPlayerItemCount(itemId);
-            bool equal = hasItem >= need;
-            if (!equal)
+            bool enough = hasItem >= need;
+            if (!enough)
             {
                 Utils.disabledButton(btnUpgrade);
             }
