@@ -369,7 +369,7 @@ public class DragonUpgradePage : MonoBehaviour
         }
         // A new label is cloned from the template for each crit so overlapping crits can animate
         // independently.
-        UILabel effect = UILabel.Instantiate(critEffectTemp) as UILabel;
+        UILabel effect = UILabel.Instantiate(critEffectTemp);
         effect.text = critEffectText + " x " + times;
         effect.transform.parent = critEffectTemp.transform.parent;
         effect.transform.localPosition = critEffectTemp.transform.localPosition;
