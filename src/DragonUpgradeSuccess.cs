@@ -136,7 +136,6 @@ public class DragonUpgradeSuccess : BaseListView
     private IEnumerator playEffectStar(int lastStar)
     {
         yield return new WaitForSeconds(1f);
-        List<IListItem> itemList = listView.ItemList;
         // The cell is looked up again after the wait because the list may have been rebuilt in the
         // meantime.
         DragonAbilitySkillItem lastItem = getLastItem(lastStar);
