@@ -288,10 +288,6 @@ public class DragonUpgradeSkill: GKContent
 
     public void ShowTooltip()
     {
-        // Anchors the tooltip at the right edge of the skill icon.
-        var guadPosi = icoSkill.transform.localPosition;
-        guadPosi.x += icoSkill.width / 2f;
-
         var descString = skill.effectName + "\n";
         descString += I18N.T("this.rank") + ": +" + skill.effectValue(skill.Star) + "%\n";
         if (skill.HasMaxStar)
