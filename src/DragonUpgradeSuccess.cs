@@ -57,16 +57,16 @@ public class DragonUpgradeSuccess : BaseListView
 
         // The last skill in the list marked IsUnLocking gets the unlock animation. If none is
         // marked, it stays -1 and nothing plays.
-        int lastStar = -1;
+        int unlockIndex = -1;
         for (int i = 0; i < skillList.Count; i++)
         {
             if (skillList[i].IsUnLocking)
             {
-                lastStar = i;
+                unlockIndex = i;
             }
         }
         
-        ShowStar(lastStar);
+        ShowStar(unlockIndex);
         Invoke("playEffectArrow", 0.35f);
         Invoke("playEffectValue", 0.55f);
         // The icon effect starts before the value effect (0.5s, then 0.55s).
@@ -114,14 +114,14 @@ public class DragonUpgradeSuccess : BaseListView
         effectBack.SetActive(false);
     }
 
-    private void ShowStar(int lastStar)
+    private void ShowStar(int unlockIndex)
     {
-        if (lastStar < 0)
+        if (unlockIndex < 0)
         {
             return;
         }
 
-        DragonAbilitySkillItem item = getLastItem(lastStar);
+        DragonAbilitySkillItem item = getLastItem(unlockIndex);
         if (item != null)
         {
             // The lock is shown first so the coroutine can remove it a second later as the unlock
@@ -130,15 +130,15 @@ public class DragonUpgradeSuccess : BaseListView
         }
         
 
-        StartCoroutine(playEffectStar(lastStar));
+        StartCoroutine(playEffectStar(unlockIndex));
     }
 
-    private IEnumerator playEffectStar(int lastStar)
+    private IEnumerator playEffectStar(int unlockIndex)
     {
         yield return new WaitForSeconds(1f);
         // The cell is looked up again after the wait because the list may have been rebuilt in the
         // meantime.
-        DragonAbilitySkillItem lastItem = getLastItem(lastStar);
+        DragonAbilitySkillItem lastItem = getLastItem(unlockIndex);
         if (lastItem != null)
         { 
             lastItem.locker.SetActive(false);  
@@ -191,14 +191,14 @@ public class DragonUpgradeSuccess : BaseListView
     /// <summary>
     /// Returns null when no cell currently has that index.
     /// </summary>
-    private DragonAbilitySkillItem getLastItem(int lastStar)
+    private DragonAbilitySkillItem getLastItem(int unlockIndex)
     {
         List<IListItem> itemList = listView.ItemList;
         DragonAbilitySkillItem lastItem = null;
         foreach (IListItem item in itemList)
         {
             DragonAbilitySkillItem skillItem = item as DragonAbilitySkillItem;
-            if (skillItem.ItemIndex == lastStar)
+            if (skillItem.ItemIndex == unlockIndex)
             {
                 lastItem = skillItem;
                 break;
