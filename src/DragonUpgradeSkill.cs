@@ -214,7 +214,7 @@ public class DragonUpgradeSkill: GKContent
     }
 
     /// <summary>
-    /// Public, presumably called when the value tween finishes. It re-checks the stone count and
+    /// Called when the value tween finishes. It re-checks the stone count and
     /// either enables the upgrade button or keeps it disabled.
     /// </summary>
     public void hideEffectValue()
