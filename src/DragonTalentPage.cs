@@ -41,8 +41,8 @@ public class DragonTalentPage : MonoBehaviour
 		{
 			itemList[i].SetData(i + 1, talents[i]);
 		}
-		ItemProxy.Instance.loadItemIconTexture2D(this.dragon.NextNeedUpgradeItem.getIcoPath(), delegate (Texture2D obj) {
-			this.txSoulIcon.mainTexture = obj;
+		ItemProxy.Instance.loadItemIconTexture2D(this.dragon.NextNeedUpgradeItem.getIcoPath(), delegate (Texture2D texture) {
+			this.txSoulIcon.mainTexture = texture;
 		}, this.txSoulIcon.gameObject);
 		this.soulToolTip.SetData(this.dragon.soulStoreName, this.dragon.soulStoreDesc);
 
