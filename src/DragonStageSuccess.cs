@@ -108,20 +108,20 @@ public class DragonStageSuccess : GKContent
 
 	private void playEffectValue()
 	{
-		var iconTween = this.lblFromStatus.GetComponent<TweenScale>();
+		var scaleTween = this.lblFromStatus.GetComponent<TweenScale>();
 		// Right-to-left builds mirror the scale tween by making a positive x negative, so the
 		// label grows toward the mirrored side; a value already negative is left as is.
 		if (AppVersion.IS_ARABIC_VERSION)
 		{
-			Vector3 from = iconTween.from;
+			Vector3 from = scaleTween.from;
 			if (from.x > 0) from = new Vector3(-from.x, from.y, from.z);
-			iconTween.from = from;
-			Vector3 to = iconTween.to;
+			scaleTween.from = from;
+			Vector3 to = scaleTween.to;
 			if (to.x > 0) to = new Vector3(-to.x, to.y, to.z);
-			iconTween.to = to;
+			scaleTween.to = to;
 		}
-		iconTween.ResetToBeginning();
-		iconTween.Play();
+		scaleTween.ResetToBeginning();
+		scaleTween.Play();
 	}
 
 	private void playEffectValue1()

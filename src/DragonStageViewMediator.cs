@@ -34,9 +34,9 @@ public class DragonStageViewMediator : GKContentMediator
 
 	protected override void OnCreate(object data)
 	{
-		DragonVO ins = data as DragonVO;
-		SetTitle(I18n.T("dialogs.dragonstage.title", new Dictionary<string, object> { { "dragontype", ins.DragonTypeName } }));
-		DragonStageView.SetData(ins);
+		DragonVO dragon = data as DragonVO;
+		SetTitle(I18n.T("dialogs.dragonstage.title", new Dictionary<string, object> { { "dragontype", dragon.DragonTypeName } }));
+		DragonStageView.SetData(dragon);
 	}
 
 	void UpgradeDragonHandler(DragonVO dragon, int gold)

@@ -209,22 +209,22 @@ public class DragonTravalConfirm : GKContent
 
 	private IListItem GetItems(GKListView listView, int index)
 	{
-		var ii = listView.DequeueReusableItem(AttackMonsterItem.TypeName) as AttackMonsterItem;
-		if(ii == null)
+		var cell = listView.DequeueReusableItem(AttackMonsterItem.TypeName) as AttackMonsterItem;
+		if(cell == null)
 		{
-			ii = listView.CreateNewItem(itemTemplate) as AttackMonsterItem;
+			cell = listView.CreateNewItem(itemTemplate) as AttackMonsterItem;
 		}
 
 		// Pending loot rows are shown with the extra flag on.
 		if(dragon.IsIdle && dragon.TravalRewardStatus == DragonTravalRewardStatus.PENDING)
 		{
-			ii.initData(items[index], true, true);
+			cell.initData(items[index], true, true);
 		}
 		else
 		{
-			ii.initData(items[index], true);
+			cell.initData(items[index], true);
 		}
-		return ii;
+		return cell;
 	}
 
 	private int GetTotal(GKListView listView)
