@@ -61,7 +61,7 @@ public class DragonStageView : GKContent
 		lblInstantUpgrade.text = I18n.T("common.instantevolve");
 		lblInstantUpgradeCount.text = dragon.upgradeGold.FormatWithComma();
 		lblUpgrade.text = I18n.T("common.evolve");
-		lblUpgradeTime.text = Formatter.FormatTime((int)dragon.upgradeTime, false);
+		lblUpgradeTime.text = Formatter.FormatTime(dragon.upgradeTime, false);
 		if (enoughSoul && hasMaxLimitLevel)
 		{
 			Utils.enabledButton(btnUpgrade);
