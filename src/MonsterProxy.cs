@@ -140,7 +140,7 @@ public class MonsterProxy : Proxy
             }
 
             value = gds.ATTACK_BONUS_RATE;
-            value =Mathf.FloorToInt( PropertyProxy.Instance.GetProperty1(PropertyConstants.HERO_ATTACK_STREAK, value));
+            value =Mathf.FloorToInt( PropertyProxy.Instance.GetProperty(PropertyConstants.HERO_ATTACK_STREAK, value));
 
         }
         catch
@@ -168,7 +168,7 @@ public class MonsterProxy : Proxy
     public int getStaminaCost(float baseValue)
     {
         // Convert.ToInt32 rounds half to even, unlike the floor used for the streak bonus.
-        return Convert.ToInt32(PropertyProxy.Instance.GetProperty1(PropertyConstants.HERO_STAMINA_COST, baseValue));
+        return Convert.ToInt32(PropertyProxy.Instance.GetProperty(PropertyConstants.HERO_STAMINA_COST, baseValue));
     }
 
     public bool isFogTower(int typeID)

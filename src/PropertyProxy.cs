@@ -35,7 +35,7 @@ public class PropertyProxy : Proxy
     }
 
     /// <summary>The base value raised by the percent of every effect on the property.</summary>
-    public float GetProperty1(int propertyId, float baseValue)
+    public float GetProperty(int propertyId, float baseValue)
     {
         int percent = 0;
         foreach (int[] effect in effects.Values)

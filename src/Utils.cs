@@ -29,7 +29,7 @@ public static class Utils
     /// <summary>The gold after the player's gold cost bonuses (negative ones are discounts).</summary>
     public static float getDiscountGold(float gold)
     {
-        return PropertyProxy.Instance.GetProperty1(PropertyConstants.GOLD_COST, gold);
+        return PropertyProxy.Instance.GetProperty(PropertyConstants.GOLD_COST, gold);
     }
 
     /// <summary>The gold worth of an amount of a resource, such as "Time" in seconds.</summary>

@@ -18,7 +18,7 @@ public class DragonTests : GameTest
             dragon_id = 1, dragon_type = 0, level = 2, exp = 800, state = 3, skill = new[] { new[] { 1001, 1 } },
             march_status = 2, max_friendship = 100, job_end_time = 1100
         };
-        float others = PropertyProxy.Instance.GetProperty1(3, 100);
+        float others = PropertyProxy.Instance.GetProperty(3, 100);
         DragonVO dragon = new DragonVO();
         dragon.Seed(info);
         Assert.Equal(new[] { 2, 4, 0, 1200, 500, 12, 10, 101 }, new[] { dragon.limitLevel, dragon.nextLimitLevel, dragon.preLimitLevel,
@@ -26,9 +26,9 @@ public class DragonTests : GameTest
         Assert.Equal(new[] { true, false, false }, new[] { dragon.HasMaxLimitLevel, dragon.hasMaxLevel, dragon.hasMaxStage });
         Assert.Equal(new[] { 3, 2, 1 }, new[] { dragon.TalentList.Count, dragon.SkillList.Count, dragon.loveValue });
         Assert.Equal(new[] { 41401, 41301, 41601 }, dragon.travelItemIds.ConvertAll(i => i[0]));
-        Assert.Equal(others + 15, PropertyProxy.Instance.GetProperty1(3, 100));
+        Assert.Equal(others + 15, PropertyProxy.Instance.GetProperty(3, 100));
         dragon.Seed(info);
-        Assert.Equal(others + 15, PropertyProxy.Instance.GetProperty1(3, 100));
+        Assert.Equal(others + 15, PropertyProxy.Instance.GetProperty(3, 100));
 
         info.level = 6;
         info.stage = 2;
@@ -40,7 +40,7 @@ public class DragonTests : GameTest
         dragon.Seed(info);
         Assert.True(dragon.hasMaxStage);
         Assert.Equal(6, dragon.limitLevel);
-        Assert.Equal(others, PropertyProxy.Instance.GetProperty1(3, 100));
+        Assert.Equal(others, PropertyProxy.Instance.GetProperty(3, 100));
         info.dragon_type = 1;
         dragon.Seed(info);
         Assert.Equal(1, dragon.dragonGDSList[0].DRAGON_TYPE);
