@@ -183,7 +183,7 @@ public class MonsterProxy : Proxy
     {
         loadAvatarAnimator(avatar, MainGame.Instance, null, (obj) =>
             {
-                GameObject go = GameObject.Instantiate(obj) as GameObject;
+                GameObject go = GameObject.Instantiate(obj);
                 var monsterComponent = go.GetComponent<Monster>();
                 if (callBack != null)
                 {
