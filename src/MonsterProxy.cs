@@ -101,13 +101,13 @@ public class MonsterProxy : Proxy
 
     public Texture2D loadFogTowerTexture(int level = 0)
     {
-        Texture2D temp = Resources.Load<Texture2D>("Textures/Building/mapfog/fogtower_" + level);
+        Texture2D texture = Resources.Load<Texture2D>("Textures/Building/mapfog/fogtower_" + level);
 
-        if (temp == null)
+        if (texture == null)
         {
-            temp = Resources.Load<Texture2D>(DefaultTower);
+            texture = Resources.Load<Texture2D>(DefaultTower);
         }
-        return temp;
+        return texture;
     }
 
     public string DefaultTower{ get { return "Textures/Building/mapfog/fogtower";} }
