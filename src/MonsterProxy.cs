@@ -76,13 +76,13 @@ public class MonsterProxy : Proxy
 
     public void loadAvatarAnimator(int avatar, UnityEngine.Object obj, GameObject indictor, Action<GameObject> callback)
     {
-        string textureName = "monster_level_" + avatar;
+        string assetName = "monster_level_" + avatar;
 
-        Bundles.Instance.LoadAsset(obj, textureName, typeof(GameObject), receive =>
+        Bundles.Instance.LoadAsset(obj, assetName, typeof(GameObject), receive =>
         {
-            // The name is built from the same avatar as the captured textureName, so this check
+            // The name is built from the same avatar as the captured assetName, so this check
             // always passes and the callback always runs.
-            if (textureName != ("monster_level_" + avatar))
+            if (assetName != ("monster_level_" + avatar))
                 return;
             if (receive == null)
             {
