@@ -53,8 +53,7 @@ public class WANCMSPlatformCaller : IPlatForm
     {
         using (AndroidJavaClass jc = new AndroidJavaClass(NativeInvoke.unityPlayerClassName))
         {
-            bool isLogin = WancmsNativeLib.CallStatic<bool>("isLogin");
-            return isLogin;
+            return WancmsNativeLib.CallStatic<bool>("isLogin");
         }
     }
 
