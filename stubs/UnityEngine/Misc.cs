@@ -234,10 +234,7 @@ namespace UnityEngine
     public struct RaycastHit
     {
     }
-}
 
-namespace UnityEngine
-{
     /// <summary>The values kept on the device, here for the run of the program.</summary>
     public static class PlayerPrefs
     {
