@@ -235,10 +235,10 @@ namespace UnityEngine
     {
     }
 
-    /// <summary>The values kept on the device, here for the run of the program.</summary>
+    /// <summary>The values kept on the device.</summary>
     public static class PlayerPrefs
     {
-        /// <summary>Nothing is kept on this stand-in device yet, so every key gives its default.</summary>
+        /// <summary>Nothing is kept on this stand-in device, so every key gives its default.</summary>
         public static int GetInt(string key, int defaultValue = 0)
         {
             return defaultValue;
