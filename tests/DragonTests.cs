@@ -15,7 +15,7 @@ public class DragonTests : GameTest
         Settings.SetServerTime(1000);
         DragonInfoApi info = new DragonInfoApi
         {
-            dragon_id = 1, dragon_type = 0, level = 2, exp = 800, state = 3, skill = new[] { new[] { 1001, 1 } },
+            dragon_id = 1, dragon_type = 0, level = 2, exp = 800, state = (int)DragonStatus.IDLE, skill = new[] { new[] { 1001, 1 } },
             march_status = 2, max_friendship = 100, job_end_time = 1100
         };
         float others = PropertyProxy.Instance.GetProperty(3, 100);
