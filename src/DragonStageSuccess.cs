@@ -174,8 +174,6 @@ public class DragonStageSuccess : GKContent
 
 	public void ShowTooltip()
 	{
-		Vector3 pos = this.icoTalent.transform.localPosition;
-		pos.x += this.icoTalent.width / 2f;
 		string stateDesc = string.Empty;
 		if (talentVO.IsActive)
 		{

@@ -98,8 +98,6 @@ public class DragonStageView : GKContent
 	/// </summary>
 	public void ShowTooltip()
 	{
-		var pos = effectIco.transform.localPosition;
-		pos.x += effectIco.width / 2f;
 		// The tip is anchored at the icon's screen position.
 		UIItemTip.Show(dragon.talentName, dragon.talentDesc, effectIco.width, UICamera.current.GetComponent<Camera>().WorldToScreenPoint(effectIco.transform.position), true);
 	}
