@@ -30,13 +30,11 @@ public class BuildFogTowerList : GKContent
 	/// </summary>
 	public void SetData(List<MapViewPoint> list)
 	{
-		int i = 0;
 		foreach (var tower in list)
 		{
 			var item = UnityEngine.Object.Instantiate(this.towerItem);
 			this.grid.AddChild(item.transform);
 			item.SetData(tower);
-			i++;
 		}
 		this.grid.Reposition();
 	}
