@@ -45,7 +45,7 @@ public class BuildFogTowerListMediator : GKContentMediator
 	{
 		GKFrameManager.Instance.Hide("build_fog_tower_dialog");
 		GKFrameManager.Instance.Hide("build_fog_tower_list_dialog");
-		// The two flags are passed as true and false.
+		// The map shows its mark and opens no menu.
 		SendNotification(new SearchMapNotification(arr[0], arr[1], arr[2], true, false, null));
 	}
 

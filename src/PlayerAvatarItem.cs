@@ -54,9 +54,9 @@ public class PlayerAvatarItem : ViewListItem
 	}
 
 	/// <summary>
-	/// VO
+	/// Shows the avatar's picture and keeps its id for the use and get messages.
 	/// </summary>
-	/// <param name="playerAvatar">Vo.</param>
+	/// <param name="playerAvatar">The avatar to show.</param>
 	public void initData(GKClient.PlayerAvatarVO playerAvatar)
 	{
 		id = playerAvatar.id;
